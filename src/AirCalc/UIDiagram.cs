@@ -1294,7 +1294,7 @@ namespace AirCalc
 		public void SetAltitude(float newH)
 		{
 			psycro.Altitude=newH;
-			stbP.Text=string.Format("{0:#0} m ({1:#0} kPa)",psycro.Altitude,psycro.P*1000);
+			stbP.Text=string.Format("{0:#0} m ({1:#0} kPa)",psycro.Altitude,psycro.P);
 			Reset(false);
 			psycro.Invalidate();
 			FillLists();
