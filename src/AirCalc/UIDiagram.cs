@@ -1762,8 +1762,13 @@ namespace AirCalc
 						immagine.Save(save.FileName,System.Drawing.Imaging.ImageFormat.Tiff);
 						break;
 				}
-				// Opens the saved image with the program associated with its extension.
-				System.Diagnostics.Process.Start(save.FileName);
+				// Opens the saved image with the program associated with its extension. Where no
+				// program can open it, the image stays saved and the chart stays open.
+				try
+				{
+					System.Diagnostics.Process.Start(save.FileName);
+				}
+				catch{}
 			}
 		}
 		private void SaveChart(bool dialog)
@@ -1783,10 +1788,13 @@ namespace AirCalc
 				save.InitialDirectory =Application.StartupPath+"\\"+App.String("DATA_PATH");
 				save.Title=App.String("SAVEAS");
 				res=save.ShowDialog(this);
-				filenamee=save.FileName;
-				psycro.Chart.FileName=filenamee;
-				psycro.Chart.Name=Path.GetFileNameWithoutExtension(filenamee);	
-				FillLists();
+				if(res==DialogResult.OK)
+				{
+					filenamee=save.FileName;
+					psycro.Chart.FileName=filenamee;
+					psycro.Chart.Name=Path.GetFileNameWithoutExtension(filenamee);	
+					FillLists();
+				}
 			}
 			if(res==DialogResult.OK)
 			{
@@ -1795,7 +1803,7 @@ namespace AirCalc
 					FileData ff=new FileData();
 					ff.CopyFrom(psycro);
 					filenamee=psycro.Chart.FileName;
-					FileStream fs=new FileStream(filenamee,FileMode.OpenOrCreate,FileAccess.ReadWrite);
+					FileStream fs=new FileStream(filenamee,FileMode.Create,FileAccess.ReadWrite);
 					fs.Position=0;
 					BinarySerializer b=new BinarySerializer();
 					b.Serialize(fs,ff);
@@ -1841,6 +1849,9 @@ namespace AirCalc
 					fs.Close();
 					FillLists();
 					psycro.Invalidate();
+					// The first point is selected again, so the arrow keys have a point to move.
+					psycro.SelectedPoint=0;
+					lswPoints.Items[0].Selected=true;
 				}
 				catch{}
 			}

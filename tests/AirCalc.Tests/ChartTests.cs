@@ -31,10 +31,11 @@ namespace AirCalc.Tests
 		{
 			using (UIDiagram d = new UIDiagram("TR", 1, 5))
 			{
+				Assert.Equal("Trial Version - Trial 1/5", Ui.Get<StatusBarPanel>(d, "stbMessage").Text);
 				d.Show();
 				Application.DoEvents();
+				Assert.True(d.Visible);
 				Assert.True(Ui.Get<MenuItem>(d, "m_mnuPayNow").Visible);
-				Assert.Equal("Trial Version - Trial 1/5", Ui.Get<StatusBarPanel>(d, "stbMessage").Text);
 				Assert.Equal("0 m (101 kPa)", d.stbP.Text);
 				Assert.Equal(15, Ui.Get<ListView>(d, "lswPoints").Items.Count);
 			}

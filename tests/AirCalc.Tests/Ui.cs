@@ -36,7 +36,7 @@ namespace AirCalc.Tests
 		/// Clicks the menu entry and, once the modal dialog of type T is up, hands it to act. A
 		/// dialog still open after act is cancelled. What act throws is thrown here.
 		/// </summary>
-		public static void Dialog<T>(UIDiagram d, string menu, Action<T> act) where T : Form
+		public static void Dialog<T>(UIDiagram d, string menu, Action<T> act, string typeName = null) where T : Form
 		{
 			Exception error = null;
 			bool seen = false;
@@ -47,7 +47,7 @@ namespace AirCalc.Tests
 				foreach (Form f in Application.OpenForms)
 				{
 					T dialog = f as T;
-					if (dialog == null || !dialog.Visible) continue;
+					if (dialog == null || !dialog.Visible || (typeName != null && dialog.GetType().Name != typeName)) continue;
 					timer.Stop();
 					seen = true;
 					try { act(dialog); } catch (Exception e) { error = e; }
@@ -60,7 +60,26 @@ namespace AirCalc.Tests
 			timer.Stop();
 			timer.Dispose();
 			if (error != null) throw new Exception(error.Message, error);
-			Xunit.Assert.True(seen, typeof(T).Name + " did not open");
+			Xunit.Assert.True(seen, (typeName ?? typeof(T).Name) + " did not open");
+		}
+
+		/// <summary>
+		/// Answers the file dialog that the menu entry opens with a path and, when filter is
+		/// above 0, the file type at that 1-based index.
+		/// </summary>
+		public static void File(UIDiagram d, string menu, string path, int filter = 0)
+		{
+			Dialog<Form>(d, menu, f =>
+			{
+				foreach (Control c in f.Controls)
+				{
+					ComboBox box = c.GetType() == typeof(ComboBox) ? (ComboBox)c : null;
+					if (box != null && box.DropDownStyle == ComboBoxStyle.DropDownList && filter > 0) box.SelectedIndex = filter - 1;
+					if (box != null && box.DropDownStyle == ComboBoxStyle.DropDown) box.Text = path;
+				}
+				foreach (Control c in f.Controls)
+					if (c is Button && (c.Text == "Save" || c.Text == "Open")) ((Button)c).PerformClick();
+			}, "DialogForm");
 		}
 	}
 }
