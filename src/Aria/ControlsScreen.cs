@@ -47,8 +47,8 @@ namespace Aria {
 
             // Scales the outline's opacity to at most 192 (and the fill below to 232) as
             // TransitionAlpha goes from 0 to 255.
-            ScreenManager.DrawRectangle(titleSafeOutline, new Color(128, 128, 128, (byte)(192f * TransitionAlpha / 255f)));
-            ScreenManager.DrawRectangle(titleSafeArea, new Color(0, 0, 0, (byte)(232f * TransitionAlpha / 255f)));
+            ScreenManager.DrawRectangle(titleSafeOutline, new Color(128, 128, 128, (int)(192f * TransitionAlpha / 255f)));
+            ScreenManager.DrawRectangle(titleSafeArea, new Color(0, 0, 0, (int)(232f * TransitionAlpha / 255f)));
 
             Vector2 controllerPosition = new Vector2((viewportSize.X - controllerTexture.Width) / 5.5f, (viewportSize.Y) * 0.18f);
             // With TransitionPosition at 1 the image sits at the top edge. At 0.5 it is raised by

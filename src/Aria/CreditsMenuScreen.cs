@@ -279,8 +279,8 @@ namespace Aria
                 backgroundRectangle.Y - 1, backgroundRectangle.Width + 2, backgroundRectangle.Height + 2);
 
             // Draw the background rectangle.
-            ScreenManager.DrawRectangle(backgroundRectangleOutline, new Color(128, 128, 128, (byte)(192 * TransitionAlpha / 255)));
-            ScreenManager.DrawRectangle(backgroundRectangle, new Color(0, 0, 0, (byte)(232 * TransitionAlpha / 255)));
+            ScreenManager.DrawRectangle(backgroundRectangleOutline, new Color(128, 128, 128, (int)(192 * TransitionAlpha / 255)));
+            ScreenManager.DrawRectangle(backgroundRectangle, new Color(0, 0, 0, (int)(232 * TransitionAlpha / 255)));
 
             // The rectangles are drawn before this batch opens, so the text lands on top of them.
             ScreenManager.SpriteBatch.Begin();

@@ -177,7 +177,7 @@ namespace Aria
             return true;
         }
 
-        public void Die(Actor source)
+        public override void Die(Actor source)
         {
             // The dead check keeps a second call from replaying the sound, the particles and the
             // score.

@@ -150,7 +150,7 @@ namespace Aria
             return true;
         }
 
-        public void Die(Actor source)
+        public override void Die(Actor source)
         {
             // The dead check keeps the sound and explosion from repeating when several hits land
             // in one frame.

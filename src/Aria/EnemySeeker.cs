@@ -173,7 +173,7 @@ namespace Aria
 
 		#region Death
 
-		public void Die(Actor source)
+		public override void Die(Actor source)
 		{
 			// This guard keeps a second call from spawning another explosion or awarding points
 			// again.

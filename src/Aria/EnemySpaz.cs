@@ -187,7 +187,7 @@ namespace Aria
         /// Called when the enemy dies.
         /// </summary>
         /// <param name="source">The actor that killed the enemy.</param>
-        public void Die(Actor source)
+        public override void Die(Actor source)
         {
             // Only a live enemy explodes, so calls made after dead is set add no sound, particles
             // or points.

@@ -201,7 +201,7 @@ namespace Aria
 							foreach (Ship s in world.Ships)
 								s.restart();
 
-							for (int i = 0; i < world.Enemies.Count; ++i)
+							for (int i = world.Enemies.Count - 1; i >= 0; --i)
 								world.Enemies[i].Die(world.Actors[0]);
 							world.Enemies.Clear();
 
@@ -259,7 +259,7 @@ namespace Aria
 								foreach (Ship s in world.Ships)
 									s.restart();
 
-								for (int i = 0; i < world.Enemies.Count; ++i)
+								for (int i = world.Enemies.Count - 1; i >= 0; --i)
 									world.Enemies[i].Die(world.Actors[0]);
 								world.Enemies.Clear();
 
@@ -337,7 +337,7 @@ namespace Aria
 				foreach (Ship s in world.Ships)
 					s.restart();
 
-				for (int i = 0; i < world.Enemies.Count; ++i)
+				for (int i = world.Enemies.Count - 1; i >= 0; --i)
 					world.Enemies[i].Die(world.Actors[0]);
 				world.Enemies.Clear();
 
@@ -384,7 +384,7 @@ namespace Aria
 				foreach (Ship s in world.Ships)
 					s.restart();
 
-				for (int i = 0; i < world.Enemies.Count; ++i)
+				for (int i = world.Enemies.Count - 1; i >= 0; --i)
 					world.Enemies[i].Die(world.Actors[0]);
 				world.Enemies.Clear();
 
@@ -444,6 +444,8 @@ namespace Aria
 		public override void Draw(GameTime gameTime)
 		{
 			float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
+			if (WorldRules.NeonEffect)
+				bloomComponent.BeginDraw();
 
             float scale = 0.5f;
             // The arena centre counts as one more point in the mean, which pulls the camera toward

@@ -260,8 +260,8 @@ namespace Aria
             Rectangle borderBackground = new Rectangle(background.X - 1, background.Y - 1, background.Width + 2, background.Height + 2);
             
             // Draw the background rectangle.
-            ScreenManager.DrawRectangle(borderBackground, new Color(128, 128, 128, (byte)(192 * TransitionAlpha / 255f)));
-            ScreenManager.DrawRectangle(background, new Color(0, 0, 0, (byte)(232 * TransitionAlpha / 255f)));
+            ScreenManager.DrawRectangle(borderBackground, new Color(128, 128, 128, (int)(192 * TransitionAlpha / 255f)));
+            ScreenManager.DrawRectangle(background, new Color(0, 0, 0, (int)(232 * TransitionAlpha / 255f)));
 
             // Draw the scores.
             ScreenManager.SpriteBatch.Begin();

@@ -30,7 +30,7 @@ namespace Aria {
             explodes = false;
 
             // The hit burst uses the owner's colour at half alpha (128).
-            explosionColors = new Microsoft.Xna.Framework.Graphics.Color[] { new Microsoft.Xna.Framework.Graphics.Color(owner.Color.R, owner.Color.G, owner.Color.B, (byte)128) };
+            explosionColors = new Microsoft.Xna.Framework.Color[] { new Microsoft.Xna.Framework.Color(owner.Color.R, owner.Color.G, owner.Color.B, (byte)128) };
         }
 
         /// <summary>

@@ -73,8 +73,8 @@ namespace Aria
 
             // The border is drawn first and the background over it, leaving a one-pixel grey
             // frame. Alphas scale 192 and 232 by TransitionAlpha/255; 128 gives 96 and 116.
-            ScreenManager.DrawRectangle(border, new Color(128, 128, 128, (byte)(192f * TransitionAlpha / 255f)));
-            ScreenManager.DrawRectangle(background, new Color(0, 0, 0, (byte)(232f * TransitionAlpha / 255f)));
+            ScreenManager.DrawRectangle(border, new Color(128, 128, 128, (int)(192f * TransitionAlpha / 255f)));
+            ScreenManager.DrawRectangle(background, new Color(0, 0, 0, (int)(232f * TransitionAlpha / 255f)));
 
             Color color = Color.White;
 

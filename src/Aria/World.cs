@@ -271,7 +271,7 @@ namespace Aria
                 (((audioManager.weightedHigh - audioManager.pastSecondHighAverage) + (audioManager.weightedHigh - audioManager.averageHigh)) * 
                 audioManager.averageHigh * audioManager.pastSecondHighAverage) / audioManager.currentSum * audioManager.waveAmp * .6f *
                 WorldRules.DartSpawn * elapsedTime * Math.Sqrt(audioManager.songTime / audioManager.songDuration) * 
-                (1 - (enemies.Count / maxEnemies)) * Math.Sqrt(playingPlayers))
+                (1 - ((float)enemies.Count / maxEnemies)) * Math.Sqrt(playingPlayers))
             {
                 enemy = new EnemyDart(this);
                 enemy.Spawn(true);
@@ -283,7 +283,7 @@ namespace Aria
             {
                 if (random.NextDouble() < audioManager.waveAmp * audioManager.waveAmp * audioManager.weightedLow /
                     (audioManager.averageAmp * audioManager.pastSecondAmpAverage * audioManager.pastSecondLowAverage) *
-                    2.5f * WorldRules.SpazSpawn * elapsedTime * (audioManager.songTime / audioManager.songDuration) * (1 - (enemies.Count / maxEnemies)) * Math.Sqrt(playingPlayers))
+                    2.5f * WorldRules.SpazSpawn * elapsedTime * (audioManager.songTime / audioManager.songDuration) * (1 - ((float)enemies.Count / maxEnemies)) * Math.Sqrt(playingPlayers))
                 {
                     enemy = new EnemySpaz(this);
                     enemy.Spawn(true);
@@ -321,8 +321,8 @@ namespace Aria
                 // not with its square root.
                 if (random.NextDouble() <
                     (audioManager.averageSum - audioManager.pastSecondAverage) * audioManager.waveAmp * audioManager.waveAmp * .8f * WorldRules.BaronSpawn *
-                    elapsedTime * (audioManager.songTime / audioManager.songDuration) * (1- (enemies.Count / maxEnemies)) * (1- (enemies.Count / maxEnemies)) *
-                    (1- (enemies.Count / maxEnemies)) * (1- (enemies.Count / maxEnemies)) * (1- (enemies.Count / maxEnemies)) * playingPlayers)
+                    elapsedTime * (audioManager.songTime / audioManager.songDuration) * (1- ((float)enemies.Count / maxEnemies)) * (1- ((float)enemies.Count / maxEnemies)) *
+                    (1- ((float)enemies.Count / maxEnemies)) * (1- ((float)enemies.Count / maxEnemies)) * (1- ((float)enemies.Count / maxEnemies)) * playingPlayers)
                 {
                     enemy = new EnemyBaron(this);
                     enemy.Spawn(true);
@@ -334,7 +334,7 @@ namespace Aria
             // song progress from the first frame.
             if (random.NextDouble() <
                 audioManager.currentSum * audioManager.weightedLow * audioManager.weightedLow / (audioManager.pastSecondAverage * audioManager.pastSecondLowAverage) * audioManager.waveAmp *
-                1.5f * WorldRules.MellowSpawn * elapsedTime * (1 - (enemies.Count / maxEnemies)) * (1 - (enemies.Count / maxEnemies)) * Math.Sqrt(audioManager.songTime / audioManager.songDuration) * Math.Sqrt(playingPlayers))
+                1.5f * WorldRules.MellowSpawn * elapsedTime * (1 - ((float)enemies.Count / maxEnemies)) * (1 - ((float)enemies.Count / maxEnemies)) * Math.Sqrt(audioManager.songTime / audioManager.songDuration) * Math.Sqrt(playingPlayers))
             {
                 enemy = new EnemyMellow(this);
                 enemy.Spawn(true);
@@ -346,7 +346,7 @@ namespace Aria
             if (random.NextDouble() < 
                 audioManager.currentSum * audioManager.weightedLow * audioManager.weightedLow / (audioManager.pastSecondAverage * audioManager.pastSecondLowAverage) * audioManager.waveAmp *
                 .8f * WorldRules.SeekerSpawn * elapsedTime * (audioManager.songTime / audioManager.songDuration) * (audioManager.songTime / audioManager.songDuration) *
-                (1 - (enemies.Count / maxEnemies)) * (1 - (enemies.Count / maxEnemies)) * (1 - (enemies.Count / maxEnemies)) * Math.Sqrt(playingPlayers))
+                (1 - ((float)enemies.Count / maxEnemies)) * (1 - ((float)enemies.Count / maxEnemies)) * (1 - ((float)enemies.Count / maxEnemies)) * Math.Sqrt(playingPlayers))
             {
                 // Seekers use progress squared, so they become rare early in the song and common
                 // near its end.
@@ -425,8 +425,8 @@ namespace Aria
                 powerUpTimer = powerUpDelay;
             }
 
-            // Spawning stops once ships 0, 1 and 2 are all dead. Ship 3 is not part of this test.
-            if (enemies.Count < maxEnemies && !(ships[0].Dead && ships[1].Dead && ships[2].Dead))
+            // Spawning stops once all four ships are dead.
+            if (enemies.Count < maxEnemies && !(ships[0].Dead && ships[1].Dead && ships[2].Dead && ships[3].Dead))
                 SpawnEnemies(elapsedTime, shipCount);
 
             // Collect dead actors

@@ -1,0 +1,252 @@
+// Stand-in for the parts of XNA's Microsoft.Xna.Framework.Media that MonoGame's DesktopGL build
+// lacks. Playback is handed to MonoGame's MediaPlayer. Visualization data are computed from the
+// playing song's own samples at its play position (decoded with NVorbis, spectrum with
+// FftSharp). The media library lists the user's music folder: its *.ogg files are the songs and
+// each subfolder is a playlist.
+extern alias MonoGame;
+extern alias NVorbisPackage;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using NVorbisPackage::NVorbis;
+using Player = MonoGame::Microsoft.Xna.Framework.Media.MediaPlayer;
+
+namespace Microsoft.Xna.Framework.Media
+{
+    public static class MediaPlayer
+    {
+        const int WindowSize = 512;
+        static float[] samples = new float[0];
+        static int sampleRate = 44100;
+
+        public static event EventHandler ActiveSongChanged;
+        public static event EventHandler MediaStateChanged;
+
+        static MediaPlayer()
+        {
+            Player.ActiveSongChanged += (sender, e) => { if (ActiveSongChanged != null) ActiveSongChanged(sender, e); };
+            Player.MediaStateChanged += (sender, e) => { if (MediaStateChanged != null) MediaStateChanged(sender, e); };
+        }
+
+        public static bool IsVisualizationEnabled { get; set; }
+        public static bool IsRepeating { get { return Player.IsRepeating; } set { Player.IsRepeating = value; } }
+        public static bool IsShuffled { get { return Player.IsShuffled; } set { Player.IsShuffled = value; } }
+        public static bool GameHasControl { get { return Player.GameHasControl; } }
+        public static MediaState State { get { return Player.State; } }
+        public static TimeSpan PlayPosition { get { return Player.PlayPosition; } }
+
+        /// <summary>Plays the song and decodes its samples in the background for visualization.</summary>
+        public static void Play(Song song)
+        {
+            samples = new float[0];
+            string path = (string)typeof(Song).GetProperty("FilePath", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(song);
+            Task.Run(() => Decode(path));
+            Player.Play(song);
+        }
+
+        public static void Pause() { Player.Pause(); }
+        public static void Resume() { Player.Resume(); }
+        public static void Stop() { Player.Stop(); }
+
+        /// <summary>Mono samples of the whole file; a file that cannot be decoded gives none.</summary>
+        internal static void Decode(string path)
+        {
+            try
+            {
+                using (VorbisReader reader = new VorbisReader(File.Exists(path) ? path : Path.Combine(AppContext.BaseDirectory, path)))
+                {
+                    int channels = reader.Channels;
+                    float[] buffer = new float[channels * 4096];
+                    List<float> mono = new List<float>();
+                    int read;
+                    while ((read = reader.ReadSamples(buffer, 0, buffer.Length)) > 0)
+                    {
+                        for (int i = 0; i + channels <= read; i += channels)
+                        {
+                            float sum = 0;
+                            for (int c = 0; c < channels; c++)
+                                sum += buffer[i + c];
+                            mono.Add(sum / channels);
+                        }
+                    }
+                    sampleRate = reader.SampleRate;
+                    samples = mono.ToArray();
+                }
+            }
+            catch (Exception)
+            {
+                samples = new float[0];
+            }
+        }
+
+        /// <summary>
+        /// Fills 256 samples (-1..1) and 256 frequencies (0..1, log-spaced from 20 Hz, level
+        /// from -60 dB to 0 dB) at the play position. Zero while disabled, stopped or undecoded.
+        /// </summary>
+        public static void GetVisualizationData(VisualizationData data)
+        {
+            Array.Clear(data.frequencies, 0, 256);
+            Array.Clear(data.samples, 0, 256);
+            float[] source = samples;
+            int start = (int)(PlayPosition.TotalSeconds * sampleRate);
+            if (!IsVisualizationEnabled || State != MediaState.Playing || start + WindowSize > source.Length)
+                return;
+            double[] window = new double[WindowSize];
+            for (int i = 0; i < WindowSize; i++)
+                window[i] = source[start + i] * (0.5 - 0.5 * Math.Cos(2 * Math.PI * i / (WindowSize - 1)));
+            double[] magnitude = FftSharp.FFT.Magnitude(FftSharp.FFT.Forward(window), true);
+            for (int i = 0; i < 256; i++)
+            {
+                data.samples[i] = source[start + i * 2];
+                double frequency = 20 * Math.Pow(1000, i / 255.0);
+                int bin = Math.Min(magnitude.Length - 1, (int)Math.Round(frequency * WindowSize / sampleRate));
+                double level = 1 + 20 * Math.Log10(magnitude[bin] + 1e-9) / 60;
+                data.frequencies[i] = (float)Math.Max(0, Math.Min(1, level));
+            }
+        }
+    }
+
+    public sealed class VisualizationData
+    {
+        internal readonly float[] frequencies = new float[256];
+        internal readonly float[] samples = new float[256];
+
+        public ReadOnlyCollection<float> Frequencies { get; private set; }
+        public ReadOnlyCollection<float> Samples { get; private set; }
+
+        public VisualizationData()
+        {
+            Frequencies = Array.AsReadOnly(frequencies);
+            Samples = Array.AsReadOnly(samples);
+        }
+    }
+
+    /// <summary>The user's music folder is the one source.</summary>
+    public sealed class MediaSource
+    {
+        public string Name { get; private set; }
+        internal string Folder { get; private set; }
+
+        MediaSource(string name, string folder)
+        {
+            Name = name;
+            Folder = folder;
+        }
+
+        public static IList<MediaSource> GetAvailableMediaSources()
+        {
+            string folder = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+            if (folder.Length == 0)
+                folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Music");
+            return new List<MediaSource> { new MediaSource("Music", folder) };
+        }
+    }
+
+    public sealed class MediaLibrary
+    {
+        readonly string folder;
+
+        public MediaLibrary()
+            : this(MediaSource.GetAvailableMediaSources()[0])
+        {
+        }
+
+        public MediaLibrary(MediaSource source)
+        {
+            folder = source.Folder;
+        }
+
+        /// <summary>Every *.ogg file in the folder and its subfolders.</summary>
+        public SongCollection Songs
+        {
+            get { return new SongCollection(Files(folder, SearchOption.AllDirectories)); }
+        }
+
+        /// <summary>One playlist per subfolder, with the *.ogg files under it.</summary>
+        public PlaylistCollection Playlists
+        {
+            get
+            {
+                List<Playlist> lists = new List<Playlist>();
+                if (Directory.Exists(folder))
+                    foreach (string dir in Directory.GetDirectories(folder).OrderBy(d => d, StringComparer.Ordinal))
+                        lists.Add(new Playlist(Path.GetFileName(dir), new SongCollection(Files(dir, SearchOption.AllDirectories))));
+                return new PlaylistCollection(lists);
+            }
+        }
+
+        static List<string> Files(string dir, SearchOption option)
+        {
+            if (!Directory.Exists(dir))
+                return new List<string>();
+            return Directory.GetFiles(dir, "*.ogg", option).OrderBy(f => f, StringComparer.Ordinal).ToList();
+        }
+    }
+
+    /// <summary>Songs are made from their files when first asked for.</summary>
+    public sealed class SongCollection : IEnumerable<Song>
+    {
+        readonly List<string> files;
+        readonly Song[] songs;
+
+        internal SongCollection(List<string> files)
+        {
+            this.files = files;
+            songs = new Song[files.Count];
+        }
+
+        public int Count
+        {
+            get { return files.Count; }
+        }
+
+        public Song this[int index]
+        {
+            get
+            {
+                if (songs[index] == null)
+                {
+                    string relative = Path.GetRelativePath(Directory.GetCurrentDirectory(), files[index]);
+                    songs[index] = Song.FromUri(Path.GetFileNameWithoutExtension(files[index]), new Uri(relative, UriKind.Relative));
+                }
+                return songs[index];
+            }
+        }
+
+        public IEnumerator<Song> GetEnumerator()
+        {
+            for (int i = 0; i < Count; i++)
+                yield return this[i];
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    public sealed class Playlist
+    {
+        public string Name { get; private set; }
+        public SongCollection Songs { get; private set; }
+
+        internal Playlist(string name, SongCollection songs)
+        {
+            Name = name;
+            Songs = songs;
+        }
+    }
+
+    public sealed class PlaylistCollection : ReadOnlyCollection<Playlist>
+    {
+        internal PlaylistCollection(IList<Playlist> list)
+            : base(list)
+        {
+        }
+    }
+}
