@@ -9,9 +9,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using NVorbisPackage::NVorbis;
 using Player = MonoGame::Microsoft.Xna.Framework.Media.MediaPlayer;
@@ -23,6 +25,10 @@ namespace Microsoft.Xna.Framework.Media
         const int WindowSize = 512;
         static float[] samples = new float[0];
         static int sampleRate = 44100;
+        /// <summary>MonoGame reports the play position in whole seconds, so it is timed here.</summary>
+        static readonly Stopwatch clock = new Stopwatch();
+        /// <summary>The files of the songs that the media library made.</summary>
+        internal static readonly ConditionalWeakTable<Song, string> Files = new ConditionalWeakTable<Song, string>();
 
         public static event EventHandler ActiveSongChanged;
         public static event EventHandler MediaStateChanged;
@@ -38,20 +44,22 @@ namespace Microsoft.Xna.Framework.Media
         public static bool IsShuffled { get { return Player.IsShuffled; } set { Player.IsShuffled = value; } }
         public static bool GameHasControl { get { return Player.GameHasControl; } }
         public static MediaState State { get { return Player.State; } }
-        public static TimeSpan PlayPosition { get { return Player.PlayPosition; } }
 
         /// <summary>Plays the song and decodes its samples in the background for visualization.</summary>
         public static void Play(Song song)
         {
             samples = new float[0];
-            string path = (string)typeof(Song).GetProperty("FilePath", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(song);
+            string path;
+            if (!Files.TryGetValue(song, out path))
+                path = (string)typeof(Song).GetProperty("FilePath", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(song);
             Task.Run(() => Decode(path));
             Player.Play(song);
+            clock.Restart();
         }
 
-        public static void Pause() { Player.Pause(); }
-        public static void Resume() { Player.Resume(); }
-        public static void Stop() { Player.Stop(); }
+        public static void Pause() { Player.Pause(); clock.Stop(); }
+        public static void Resume() { Player.Resume(); clock.Start(); }
+        public static void Stop() { Player.Stop(); clock.Reset(); }
 
         /// <summary>Mono samples of the whole file; a file that cannot be decoded gives none.</summary>
         internal static void Decode(string path)
@@ -93,7 +101,7 @@ namespace Microsoft.Xna.Framework.Media
             Array.Clear(data.frequencies, 0, 256);
             Array.Clear(data.samples, 0, 256);
             float[] source = samples;
-            int start = (int)(PlayPosition.TotalSeconds * sampleRate);
+            int start = (int)(clock.Elapsed.TotalSeconds * sampleRate);
             if (!IsVisualizationEnabled || State != MediaState.Playing || start + WindowSize > source.Length)
                 return;
             double[] window = new double[WindowSize];
@@ -213,6 +221,7 @@ namespace Microsoft.Xna.Framework.Media
                 {
                     string relative = Path.GetRelativePath(Directory.GetCurrentDirectory(), files[index]);
                     songs[index] = Song.FromUri(Path.GetFileNameWithoutExtension(files[index]), new Uri(relative, UriKind.Relative));
+                    MediaPlayer.Files.Add(songs[index], files[index]);
                 }
                 return songs[index];
             }
