@@ -32,11 +32,6 @@ namespace Aria
         /// names changes what saved files and the mode 3 checks mean.
         /// </summary>
         static string[] gameMode = new string[] { "Trial", "Standard", "King of the ring", "Free" };
-        /// <summary>
-        /// Static, so the picked mode carries over from one instance of this screen to the next. It
-        /// reaches WorldRules.GameMode only in OnCancel.
-        /// </summary>
-        static int currentGameMode = 1;
 
         /// <summary>
         /// The PlayerIndex of the pad that chose save or load, used to find that pad's gamertag. It
@@ -65,8 +60,6 @@ namespace Aria
             MenuEntries.Add(saveConfigMenuEntry);
             MenuEntries.Add(loadConfigMenuEntry);
             MenuEntries.Add(resetGameDataMenuEntry);
-            // This reads WorldRules.GameMode, while the label and the entry toggles use
-            // currentGameMode. The two only match after OnCancel has copied one into the other.
             if (WorldRules.GameMode == 3)
                 MenuEntries.Add(gamePlayMenuEntry);
         }
@@ -78,9 +71,9 @@ namespace Aria
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
-            // Rebuilt every frame so the label follows currentGameMode after either step handler
-            // runs.
-            gameModeMenuEntry.Text = "Game Mode : " + gameMode[currentGameMode];
+            // Rebuilt every frame so the label follows WorldRules.GameMode after either step
+            // handler or a load runs.
+            gameModeMenuEntry.Text = "Game Mode : " + gameMode[WorldRules.GameMode];
             // Checking the flag before result also keeps a null result from being touched before
             // any selector has been started.
             if (saveSettings && result.IsCompleted)
@@ -124,10 +117,10 @@ namespace Aria
         /// </summary>
         private void GameModeMenuEntrySelected(object sender, EventArgs e)
         {
-            currentGameMode = (currentGameMode + 1) % gameMode.Length;
+            WorldRules.GameMode = (WorldRules.GameMode + 1) % gameMode.Length;
             // The Game Play Options entry is shown only while mode 3 is picked, and is removed
             // when stepping to any other mode.
-            if (currentGameMode == 3)
+            if (WorldRules.GameMode == 3)
                 MenuEntries.Add(gamePlayMenuEntry);
             else if (MenuEntries.Contains(gamePlayMenuEntry))
             {
@@ -141,12 +134,12 @@ namespace Aria
         /// </summary>
         private void GameModeMenuEntryDecremented(object sender, EventArgs e)
         {
-            currentGameMode--;
-            if (currentGameMode < 0)
-                currentGameMode = gameMode.Length - 1;
+            WorldRules.GameMode--;
+            if (WorldRules.GameMode < 0)
+                WorldRules.GameMode = gameMode.Length - 1;
             // Keeps the same rule as the forward step: the gameplay entry is listed only while
             // mode 3 is picked.
-            if (currentGameMode == 3)
+            if (WorldRules.GameMode == 3)
                 MenuEntries.Add(gamePlayMenuEntry);
             else if (MenuEntries.Contains(gamePlayMenuEntry))
             {
@@ -518,9 +511,6 @@ namespace Aria
                     WorldRules.NeonEffect = Convert.ToBoolean(Player.SelectSingleNode("GraphicsOptions/NeonEffect").InnerText);
                     WorldRules.HUDOn = Convert.ToBoolean(Player.SelectSingleNode("GraphicsOptions/HUDOn").InnerText);
 
-                    // This sets WorldRules.GameMode directly. The static currentGameMode on this
-                    // screen is not changed, and OnCancel will later copy currentGameMode over
-                    // this value.
                     WorldRules.GameMode = Convert.ToInt32(Player.SelectSingleNode("GamePlaySettings/World/GameMode").InnerText);
                     WorldRules.MaxEnemies = Convert.ToInt32(Player.SelectSingleNode("GamePlaySettings/World/MaximumEnemies").InnerText);
                     WorldRules.ArenaShape = System.Convert.ToInt16( Player.SelectSingleNode("GamePlaySettings/World/ArenaShape").InnerText );
@@ -717,13 +707,8 @@ namespace Aria
             }
         }
 
-        /// <summary>
-        /// Leaving the screen is the only place where the picked mode is committed to
-        /// WorldRules.GameMode.
-        /// </summary>
         protected override void OnCancel()
         {
-            WorldRules.GameMode = currentGameMode;
             ExitScreen();
         }
     }
