@@ -72,6 +72,21 @@ namespace Aria.Tests
         });
 
         [Fact]
+        public void MusicOptionsPickThePlaylist() => Paid(() =>
+        {
+            var library = WorldRules.LoadedSongs;
+            OptionsMenuScreen options = new OptionsMenuScreen();
+            Play.Screens.AddScreen(options);
+            Choose(options, 1);
+            MenuScreen music = Assert.IsType<MusicMenuScreen>(Play.Top);
+            Choose(music, 3);
+            music.HandleInput(Play.Press(Buttons.B));
+            Assert.Equal("Beats", WorldRules.PlaylistName);
+            Assert.Equal(1, WorldRules.LoadedSongs.Count);
+            WorldRules.LoadedSongs = library;
+        });
+
+        [Fact]
         public void ResetRestoresTheDefaults() => Paid(() =>
         {
             OptionsMenuScreen options = new OptionsMenuScreen();

@@ -15,7 +15,8 @@ namespace Aria.Tests
 {
     /// <summary>
     /// Runs the game's own Game class on one thread, which all tests share: its window, device
-    /// and audio live there. Home is a fresh folder whose music folder holds the test song.
+    /// and audio live there. Home is a fresh folder whose music folder holds the test song, once at
+    /// its top and once in the playlist Beats.
     /// </summary>
     static class Play
     {
@@ -34,8 +35,9 @@ namespace Aria.Tests
         static void Start()
         {
             string home = Path.Combine(Path.GetTempPath(), "aria-tests-" + Guid.NewGuid());
-            Directory.CreateDirectory(Path.Combine(home, "Music"));
+            Directory.CreateDirectory(Path.Combine(home, "Music", "Beats"));
             File.Copy(Path.Combine(AppContext.BaseDirectory, "Music", "beat.ogg"), Path.Combine(home, "Music", "beat.ogg"));
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Music", "beat.ogg"), Path.Combine(home, "Music", "Beats", "beat.ogg"));
             Environment.SetEnvironmentVariable("HOME", home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(home, ".local", "share"));

@@ -26,7 +26,7 @@ namespace Aria.Tests
             Assert.IsType<BackgroundScreen>(screens[0]);
             Assert.IsType<MainMenuScreen>(screens[1]);
             Assert.Equal(WorldRules.defaultShipRadius, WorldRules.ShipRadius);
-            Assert.Equal(1, WorldRules.LoadedSongs.Count);
+            Assert.Equal(2, WorldRules.LoadedSongs.Count);
             Assert.Same(Play.Audio, Play.Game.Components.OfType<AudioManager>().Single());
         });
 
