@@ -80,14 +80,6 @@ namespace Aria
             return base.Touch(target);
         }
 
-        public override bool Damage(Actor source, int damageAmount)
-        {
-            life -= damageAmount;
-            if (life < 0f)
-                Die(source);
-            return true;
-        }
-
         public override void Die(Actor source)
         {
             if (!dead)
