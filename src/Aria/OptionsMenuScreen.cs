@@ -706,10 +706,5 @@ namespace Aria
                 container.Dispose();
             }
         }
-
-        protected override void OnCancel()
-        {
-            ExitScreen();
-        }
     }
 }

@@ -22,6 +22,7 @@ namespace Aria
 
         readonly PlayerIndex playerIndex;
         readonly LaserWeapon weapon;
+        readonly VectorPolygon shieldRing;
         bool playing;
         float joinTimer;
         float leaveTimer;
@@ -55,6 +56,7 @@ namespace Aria
             radius = WorldRules.ShipRadius;
             mass = WorldRules.ShipMass;
             polygon = VectorPolygon.CreatePlayer();
+            shieldRing = VectorPolygon.CreateCircle(Vector2.Zero, radius * 1.4f, 24);
             dead = true;
             switch (playerIndex)
             {
@@ -267,11 +269,12 @@ namespace Aria
 
         public override void Draw(float elapsedTime, LineBatch lineBatch)
         {
-            polygon.Transform(Matrix.CreateRotationZ(rotation) * Matrix.CreateTranslation(position.X, position.Y, 0));
+            Matrix translation = Matrix.CreateTranslation(position.X, position.Y, 0);
+            polygon.Transform(Matrix.CreateRotationZ(rotation) * translation);
             lineBatch.DrawPolygon(polygon, color);
-            VectorPolygon ring = VectorPolygon.CreateCircle(position, radius * 1.4f, 24);
+            shieldRing.Transform(translation);
             float strength = MathHelper.Clamp(shield / (WorldRules.ShieldMaximum * shieldPowerUp), 0, 1);
-            lineBatch.DrawPolygon(ring, new Color(color.R, color.G, color.B, (int)(160 * strength)));
+            lineBatch.DrawPolygon(shieldRing, new Color(color.R, color.G, color.B, (int)(160 * strength)));
         }
     }
 }

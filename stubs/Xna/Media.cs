@@ -25,6 +25,8 @@ namespace Microsoft.Xna.Framework.Media
         const int WindowSize = 512;
         static float[] samples = new float[0];
         static int sampleRate = 44100;
+        /// <summary>The file whose samples are decoded, or being decoded.</summary>
+        static string decodedPath;
         /// <summary>MonoGame reports the play position in whole seconds, so it is timed here.</summary>
         static readonly Stopwatch clock = new Stopwatch();
         /// <summary>The files of the songs that the media library made.</summary>
@@ -45,14 +47,21 @@ namespace Microsoft.Xna.Framework.Media
         public static bool GameHasControl { get { return Player.GameHasControl; } }
         public static MediaState State { get { return Player.State; } }
 
-        /// <summary>Plays the song and decodes its samples in the background for visualization.</summary>
+        /// <summary>
+        /// Plays the song. Its samples are decoded in the background for visualization, once:
+        /// replaying the same file keeps them.
+        /// </summary>
         public static void Play(Song song)
         {
-            samples = new float[0];
             string path;
             if (!Files.TryGetValue(song, out path))
                 path = (string)typeof(Song).GetProperty("FilePath", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(song);
-            Task.Run(() => Decode(path));
+            if (path != decodedPath)
+            {
+                decodedPath = path;
+                samples = new float[0];
+                Task.Run(() => Decode(path));
+            }
             Player.Play(song);
             clock.Restart();
         }
@@ -61,8 +70,11 @@ namespace Microsoft.Xna.Framework.Media
         public static void Resume() { Player.Resume(); clock.Start(); }
         public static void Stop() { Player.Stop(); clock.Reset(); }
 
-        /// <summary>Mono samples of the whole file; a file that cannot be decoded gives none.</summary>
-        internal static void Decode(string path)
+        /// <summary>
+        /// Mono samples of the whole file; a file that cannot be decoded gives none. A decode
+        /// that ends after another song has started is dropped.
+        /// </summary>
+        static void Decode(string path)
         {
             try
             {
@@ -82,13 +94,15 @@ namespace Microsoft.Xna.Framework.Media
                             mono.Add(sum / channels);
                         }
                     }
-                    sampleRate = reader.SampleRate;
-                    samples = mono.ToArray();
+                    if (path == decodedPath)
+                    {
+                        sampleRate = reader.SampleRate;
+                        samples = mono.ToArray();
+                    }
                 }
             }
             catch (Exception)
             {
-                samples = new float[0];
             }
         }
 
