@@ -64,7 +64,8 @@ namespace AirCalc
 				return m_altitude;
 			}
             // Linear pressure drop with altitude: 1000 gives P = 101.325 - 11.18 = 90.145. Each
-            // stored point keeps its T and UR, and its X is recomputed at the new P.
+            // stored point keeps its T and UR; its X is recomputed at the new P and its H (kJ/kg)
+            // from T and the new X.
             set
             {
                 P = 101.325F - (0.01118F * value);
@@ -75,8 +76,8 @@ namespace AirCalc
                     // (0.1), so a point placed through Fill never matches this test.
                     if (this.CurrentTs[i] != 0F || this.CurrentXs[i] != 0F)
                     {
-                        CurrentTs[i] = CurrentTs[i];
                         CurrentXs[i] = Xabs(CurrentURs[i], Calcps(CurrentTs[i]), P);
+                        CurrentHs[i] = H(CurrentTs[i], CurrentXs[i]) / 1000;
                     }
                 }
             }

@@ -1543,7 +1543,7 @@ namespace AirCalc
 		{
 			CheckSave();
 			psycro.Chart=new Chart();
-			psycro.Altitude=0;
+			SetAltitude(0);
 			for(int p=0;p<psycro.CurrentTs.Length;p++)
 			{
 				psycro.CurrentTs[p]=0;

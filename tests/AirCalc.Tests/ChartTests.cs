@@ -68,6 +68,25 @@ namespace AirCalc.Tests
 			}
 			Assert.False(new UIBuy("EN", "19.00").btnContinue.Visible);
 		}
+
+		[Fact]
+		public void HelpHandsTheShippedPageToTheViewer()
+		{
+			// Mono starts the program named by MONO_HELP_VIEWER with the help file as it stands
+			// in the resources, from the working folder: here the program's own folder.
+			string record = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+			File.WriteAllText(record + ".sh", "#!/bin/sh\necho \"$1\" > " + record + ".tmp && mv " + record + ".tmp " + record + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + record + ".sh").WaitForExit();
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", record + ".sh");
+			Environment.CurrentDirectory = Path.GetDirectoryName(typeof(UIDiagram).Assembly.Location);
+			using (UIDiagram d = new UIDiagram())
+				Ui.Click(d, "m_mnuHelpMe");
+			for (int i = 0; i < 100 && !File.Exists(record); i++)
+				System.Threading.Thread.Sleep(50);
+			string page = File.ReadAllText(record).Trim();
+			Assert.Equal("AirCalc.html", page);
+			Assert.Contains("Mix Point", File.ReadAllText(page));
+		}
 	}
 
 	public class DialogTests
@@ -153,6 +172,7 @@ namespace AirCalc.Tests
 				Assert.Null(Ui.Get<UIProperties>(d, "UIProperties"));
 				Assert.Equal("1000 m (90 kPa)", d.stbP.Text);
 				Assert.True(p.CurrentXs[0] > 7.5f);
+				Assert.Equal(p.H(20, p.CurrentXs[0]) / 1000, p.CurrentHs[0], 3);
 				Assert.False(p.Chart.ShowEnthalpy);
 				Assert.EndsWith("[Plant]", d.Text);
 			}

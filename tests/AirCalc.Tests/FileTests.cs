@@ -22,6 +22,7 @@ namespace AirCalc.Tests
 			using (UIDiagram d = new UIDiagram())
 			{
 				Psycro p = Ui.Psycro(d);
+				d.SetAltitude(500);
 				Ui.Point(p, 0, 20, 7); Ui.Point(p, 1, 30, 7);
 				p.Qs[0] = 2500;
 				p.SelectedAirPoint.Description = "Outside";
@@ -35,6 +36,7 @@ namespace AirCalc.Tests
 				Ui.Click(d, "m_mnuNew");
 				Assert.Equal(0f, p.CurrentTs[0]);
 				Assert.Equal("", p.Chart.Name);
+				Assert.Equal("0 m (101 kPa)", d.stbP.Text);
 				Ui.File(d, "m_mnuOpen", file);
 				Assert.Equal(20f, p.CurrentTs[0]);
 				Assert.Equal(30f, p.CurrentTs[1]);
