@@ -35,9 +35,13 @@ namespace Microsoft.Xna.Framework.Media
         public static event EventHandler ActiveSongChanged;
         public static event EventHandler MediaStateChanged;
 
+        /// <summary>Set while Play hands a song to MonoGame, which raises ActiveSongChanged there
+        /// only for a song whose name differs from the last one; Play raises it itself.</summary>
+        static bool starting;
+
         static MediaPlayer()
         {
-            Player.ActiveSongChanged += (sender, e) => { if (ActiveSongChanged != null) ActiveSongChanged(sender, e); };
+            Player.ActiveSongChanged += (sender, e) => { if (!starting && ActiveSongChanged != null) ActiveSongChanged(sender, e); };
             Player.MediaStateChanged += (sender, e) => { if (MediaStateChanged != null) MediaStateChanged(sender, e); };
         }
 
@@ -48,8 +52,9 @@ namespace Microsoft.Xna.Framework.Media
         public static MediaState State { get { return Player.State; } }
 
         /// <summary>
-        /// Plays the song. Its samples are decoded in the background for visualization, once:
-        /// replaying the same file keeps them.
+        /// Plays the song and raises ActiveSongChanged once, also when the same song is played
+        /// again. Its samples are decoded in the background for visualization, once: replaying
+        /// the same file keeps them.
         /// </summary>
         public static void Play(Song song)
         {
@@ -62,8 +67,18 @@ namespace Microsoft.Xna.Framework.Media
                 samples = new float[0];
                 Task.Run(() => Decode(path));
             }
-            Player.Play(song);
+            starting = true;
+            try
+            {
+                Player.Play(song);
+            }
+            finally
+            {
+                starting = false;
+            }
             clock.Restart();
+            if (ActiveSongChanged != null)
+                ActiveSongChanged(null, EventArgs.Empty);
         }
 
         public static void Pause() { Player.Pause(); clock.Stop(); }

@@ -69,6 +69,17 @@ namespace Aria.Tests
             Choose(options, 4);
             Assert.Equal(1, WorldRules.GameMode);
             Assert.Equal(WorldRules.defaultLaserSpeed, WorldRules.LaserSpeed);
+
+            // Pad three has no profile: its save gets an entry of its own, which Load finds,
+            // and the template that new gamers copy keeps its values.
+            WorldRules.LaserSpeed = 900;
+            Choose(options, 3, Buttons.A, 2);
+            WorldRules.LoadDefaults();
+            Choose(options, 4, Buttons.A, 2);
+            Assert.Equal(900f, WorldRules.LaserSpeed);
+            Assert.Equal("Success!", Play.Get<string>(Play.Top, "message"));
+            XmlNode template = XmlNodes("Players/Player")[0];
+            Assert.Equal(WorldRules.defaultLaserSpeed.ToString(), template.SelectSingleNode("GamePlaySettings/Ship/Laser/Speed").InnerText);
         });
 
         [Fact]

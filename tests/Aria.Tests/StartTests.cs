@@ -77,22 +77,27 @@ namespace Aria.Tests
         });
 
         [Fact]
-        public void PlayGameLoadsTheArena() => Play.Do(() =>
+        public void PlayGameLoadsTheArenaAndASecondGameNamesTheSameSong() => Play.Do(() =>
         {
             WorldRules.GameMode = 0;
-            Choose((MenuScreen)Play.Screens.GetScreens()[1], 0);
-            for (int i = 0; i < 300 && !(Play.Top is GameplayScreen); i++)
-                Play.Frames(1);
-            GameplayScreen game = Assert.IsType<GameplayScreen>(Play.Top);
-            World world = Play.Get<World>(game, "world");
-            Assert.IsType<WorldActor>(world.Actors[0]);
-            Assert.Equal(5, world.Actors.Count);
-            Assert.Empty(world.playingShips);
-            // Back to the menu, as the pause menu's Quit does.
-            LoadingScreen.Load(Play.Screens, (s, e) => { Play.Screens.AddScreen(new BackgroundScreen()); Play.Screens.AddScreen(new MainMenuScreen()); }, false);
-            for (int i = 0; i < 300 && !(Play.Top is MainMenuScreen); i++)
-                Play.Frames(1);
-            Assert.IsType<MainMenuScreen>(Play.Top);
+            for (int round = 0; round < 2; round++)
+            {
+                Choose((MenuScreen)Play.Screens.GetScreens().Last(), 0);
+                for (int i = 0; i < 300 && !(Play.Top is GameplayScreen); i++)
+                    Play.Frames(1);
+                GameplayScreen game = Assert.IsType<GameplayScreen>(Play.Top);
+                World world = Play.Get<World>(game, "world");
+                Assert.IsType<WorldActor>(world.Actors[0]);
+                Assert.Equal(5, world.Actors.Count);
+                Assert.Empty(world.playingShips);
+                Play.Frames(2);
+                Assert.True(Play.Get<bool>(game, "validName"));
+                // Back to the menu, as the pause menu's Quit does.
+                LoadingScreen.Load(Play.Screens, (s, e) => { Play.Screens.AddScreen(new BackgroundScreen()); Play.Screens.AddScreen(new MainMenuScreen()); }, false);
+                for (int i = 0; i < 300 && !(Play.Top is MainMenuScreen); i++)
+                    Play.Frames(1);
+                Assert.IsType<MainMenuScreen>(Play.Top);
+            }
         });
     }
 }
