@@ -47,7 +47,8 @@ namespace AirCalc
                 if(t==null)
                 {
                     assembly= Assembly.LoadWithPartialName("RalroVio");
-                    t= assembly.GetType(typeName);
+                    // Without that assembly t stays null, and Deserialize(t) throws a SerializeException.
+                    if(assembly!=null) t= assembly.GetType(typeName);
                 }
             }
             this.m_assembly=assembly;
@@ -225,6 +226,8 @@ namespace AirCalc
             Array.Sort(orderarray, members);
             
 
+            // A null string is written as an empty one, as WriteStringBSTR does, since string
+            // reading knows no NULLDATA marker; it reads back as "".
             foreach (MemberInfo mi in members)
             {
                 if (mi.MemberType == MemberTypes.Field)
@@ -233,13 +236,21 @@ namespace AirCalc
                     fieldValue = fi.GetValue(data);
                     if (fieldValue != null)
                         this.Serialize(fieldValue);
+                    else if (fi.FieldType == typeof(string))
+                        this.WriteStringBSTR(m_FileStream, null);
                     else
                         this.SerializeNull(data);
                 }
                 else if (mi.MemberType == MemberTypes.Property)
                 {
                     pi = (PropertyInfo)mi;
-                    this.Serialize(pi.GetValue(data, null));
+                    fieldValue = pi.GetValue(data, null);
+                    if (fieldValue != null)
+                        this.Serialize(fieldValue);
+                    else if (pi.PropertyType == typeof(string))
+                        this.WriteStringBSTR(m_FileStream, null);
+                    else
+                        this.SerializeNull(data);
                 }
             }
         }
@@ -328,7 +339,7 @@ namespace AirCalc
                     }
                     catch
                     {
-                        return null;
+                        throw;
                     }
                     if (type.FullName == "System.Collections.ArrayList")
                         ret = this.ReadArrayList(this.m_FileStream);
@@ -749,7 +760,7 @@ namespace AirCalc
                     currType = assembly.GetType(typename);
                     if (currType == null) currType = Type.GetType(typename);
                     if (currType == null) currType = Assembly.GetEntryAssembly().GetType(typename);
-                    if (currType == null) currType = Assembly.LoadWithPartialName("RalroVio").GetType(typename);
+                    if (currType == null) currType = Assembly.LoadWithPartialName("RalroVio")?.GetType(typename);
                     if (currType == null)
                         throw(new SerializeException("Errore nella deserializzazione dei dati il tipo " + typename +" non può essere creato."));
                 }

@@ -220,7 +220,7 @@ namespace AirCalc
 								if ( lang == Languages.ITALIAN) 
 									return "Umidificatore a Vapore";
 								else 
-									return "Steam humidifie";
+									return "Steam humidifier";
 
 				case "MENU_HEAT": 
 								if ( lang == Languages.ITALIAN) 
@@ -263,7 +263,7 @@ namespace AirCalc
 								if ( lang == Languages.ITALIAN) 
 									return "Il diagramma è stato modificato.\nSalvare il diagramma psicrometrico {0}?"; 
 								else 
-									return  string.Format("The chart has been modified.\nDo you want save psychrometric chart {0}?", App.Name);
+									return "The chart has been modified.\nDo you want save psychrometric chart {0}?";
 
 				case "CAPTION_SAVE": 
 								if ( lang == Languages.ITALIAN) 

@@ -15,6 +15,8 @@ namespace AirCalc
 		private Image m_image;
 		static Font m_defaultfont=new Font("Arial",8);
 		private Font m_font;
+		// True while m_font is the clone made by the parameterless constructor.
+		private bool m_ownfont;
 		Color m_backgroudColorLeft;
 		Color m_backgroudColorRight;
 
@@ -44,7 +46,7 @@ namespace AirCalc
 		public Font Font
 			{
 			get {return m_font;}
-			set {m_font=value;}
+			set {m_font=value;m_ownfont=false;}
 			}
 		
 		public GraphicMenuItem()
@@ -52,6 +54,7 @@ namespace AirCalc
 			m_backgroudColorLeft=SystemColors.Control;
 			m_backgroudColorRight=SystemColors.ControlLightLight;
 			m_font=(Font)m_defaultfont.Clone();
+			m_ownfont=true;
 			OwnerDraw=true;
 			DrawItem+=new DrawItemEventHandler(GraphicMenuItem_DrawItem);
 			MeasureItem+=new MeasureItemEventHandler(GraphicMenuItem_MeasureItem);
@@ -81,6 +84,7 @@ namespace AirCalc
 			// The item disposes the image it was given, so an image shared between items must not
 			// be passed in.
 			if (m_image!=null)m_image.Dispose();
+			if (m_ownfont)m_font.Dispose();
 			base.Dispose(disposing);
 			}
 
@@ -126,6 +130,7 @@ namespace AirCalc
 						e.Graphics.DrawRectangle(pen,rect_back);
 						}
 					}
+				sf.Dispose();
 				}
 			else
 				{
@@ -148,6 +153,7 @@ namespace AirCalc
 						sf.Alignment=StringAlignment.Far;
 						e.Graphics.DrawString(m_shortcut,m_font,brush_text,rect_text,sf);
 						brush_text.Dispose();
+						sf.Dispose();
 						return;
 						}
 					else

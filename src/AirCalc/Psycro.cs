@@ -525,6 +525,10 @@ namespace AirCalc
                 Font bf = new Font("Arial", 8, FontStyle.Italic);
                 gc.DrawString("Powered by Contoso Engineering - " + App.Name, bf, Brushes.DarkGray, bmp.Width - 200, bmp.Height - 15); 
                 gc.Dispose();
+                TitleFont.Dispose();
+                bf.Dispose();
+                BlackoutPen.Dispose();
+                sm.Dispose();
                 return bmp;
         }
 
@@ -566,6 +570,7 @@ namespace AirCalc
             // The clip path is the chart outline: the saturation curve from MinT until it reaches
             // X = 35, the top edge, the right edge at MaxT, the X = 0 base, and back up at MinT.
             // Grid lines and transformations are clipped to it.
+            if (m_clip != null) m_clip.Dispose();
             m_clip = new GraphicsPath();
             Pen.Width = 2 / this.sy;
             float LastT = 0;
@@ -677,6 +682,7 @@ namespace AirCalc
             }
 
             Pen.Color = Color.Blue;
+            AbsFont.Dispose();
             AbsFont = new Font("Arial", 0.7F);
             Brush.Color = this.Chart.HumidityColor;
             Pen.Color = Color.LightGray;
@@ -686,7 +692,9 @@ namespace AirCalc
                 {
                     for (int j = IndexT(this.MinT); j < IndexT(this.MaxT); j++)
                     {
-                        if (j == 70)
+                        // The labels sit on the line 10 °C left of MaxT, where the 90 % curve is
+                        // still below X = 35 in the default range.
+                        if (j == IndexT(this.MaxT) - 10)
                         {
                             string text = String.Format("{0:#0}%", i);
                             SizeF size = gc.MeasureString(text, AbsFont);
@@ -1114,6 +1122,7 @@ namespace AirCalc
             // Axis titles are placed in pixel space; the font size 0.8 * sy keeps them in
             // proportion to the chart.
             gc.ResetTransform();
+            AbsFont.Dispose();
             AbsFont = new Font("Arial", 0.8F * sy);
             if (this.Chart.ShowTemperature)
             {
@@ -1137,6 +1146,9 @@ namespace AirCalc
 
             Brush.Dispose();
             BackBrush.Dispose();
+            AbsFont.Dispose();
+            Pen.Dispose();
+            ctrs.Dispose();
         }
 
         /// <summary>

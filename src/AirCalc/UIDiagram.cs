@@ -1059,7 +1059,8 @@ namespace AirCalc
 			}
 			finally
 			{
-				if(bmp!=null)
+				// bmp is the last banner looked at; it is disposed only once no slot holds it.
+				if(bmp!=null&&Array.IndexOf(SponsorBitmap,bmp)<0)
 				{
 					bmp.Dispose();
 				}
@@ -1185,30 +1186,35 @@ namespace AirCalc
 					if(SponsorImages[0]!="")
 					{
 						stnet = wc.OpenRead(SponsorImages[0]);
+						o[0]=new Bitmap(stnet);
+						stnet.Close();
 					}
-					o[0]=new Bitmap(stnet);
-					stnet.Close();
 					if(SponsorImages[1]!="")
 					{
 						stnet = wc.OpenRead(SponsorImages[1]);
+						o[1]=new Bitmap(stnet);
+						stnet.Close();
 					}
-					o[1]=new Bitmap(stnet);
-					stnet.Close();
 					if(SponsorImages[2]!="")
 					{
 						stnet = wc.OpenRead(SponsorImages[2]);
+						o[2]=new Bitmap(stnet);
+						stnet.Close();
 					}
-					o[2]=new Bitmap(stnet);
-					stnet.Close();
 					if(SponsorImages[3]!="")
 					{
 						stnet = wc.OpenRead(SponsorImages[3]);
+						o[3]=new Bitmap(stnet);
+						stnet.Close();
 					}
-					o[3]=new Bitmap(stnet);
-					stnet.Close();
 					wc.Dispose();
 				}
 				catch{}
+				finally
+				{
+					if(stnet!=null)
+						stnet.Close();
+				}
 				wc.Dispose();
 				// The four-element array is spread over the four ref Bitmap parameters of
 				// loadimage. Any image that failed to download stays null.
@@ -1250,9 +1256,11 @@ namespace AirCalc
 		private void Diagram_Closing(object sender, CancelEventArgs e)
 		{			
 			CheckSave();
-			if(t!=null)
+			// The download thread clears t when it ends, so it is read once.
+			System.Threading.Thread download=t;
+			if(download!=null)
 			{
-				t.Abort();
+				download.Abort();
 			}
 		}
 
@@ -1480,15 +1488,15 @@ namespace AirCalc
 					lswTrasformation.Items[i].SubItems[4].Text=string.Format("{0:#0.00}",psycro.CurrentXs[i+1]-psycro.CurrentXs[i]);
 					lswTrasformation.Items[i].SubItems[5].Text=string.Format("{0:#0.00}",psycro.CurrentHs[i+1]-psycro.CurrentHs[i]);
 				}
-				if(i>0&&psycro.CurrentTs[i]!=0&&psycro.CurrentXs[i]!=0&&psycro.CurrentTs[i-1]!=0&&psycro.CurrentXs[i-1]!=0)
-				{
-					lswTrasformation.Items[i-1].ForeColor=((AirTrans)psycro.Chart.AirTransformations[i-1]).TransColor;
-					lswTrasformation.Items[i-1].SubItems[0].Text=((AirTrans)psycro.Chart.AirTransformations[i-1]).CleanDescription();
-					lswTrasformation.Items[i-1].SubItems[2].Text=string.Format("{0:#0.00}",psycro.Power(psycro.Qs[i-1],psycro.CurrentHs[i-1],psycro.CurrentTs[i-1],psycro.CurrentURs[i-1],psycro.CurrentHs[i],psycro.CurrentTs[i],psycro.CurrentURs[i]));
-					lswTrasformation.Items[i-1].SubItems[3].Text=string.Format("{0:#0.0}",psycro.CurrentTs[i]-psycro.CurrentTs[i-1]);
-					lswTrasformation.Items[i-1].SubItems[4].Text=string.Format("{0:#0.00}",psycro.CurrentXs[i]-psycro.CurrentXs[i-1]);
-					lswTrasformation.Items[i-1].SubItems[5].Text=string.Format("{0:#0.00}",psycro.CurrentHs[i]-psycro.CurrentHs[i-1]);
-				}
+			}
+			if(i>0&&psycro.CurrentTs[i]!=0&&psycro.CurrentXs[i]!=0&&psycro.CurrentTs[i-1]!=0&&psycro.CurrentXs[i-1]!=0)
+			{
+				lswTrasformation.Items[i-1].ForeColor=((AirTrans)psycro.Chart.AirTransformations[i-1]).TransColor;
+				lswTrasformation.Items[i-1].SubItems[0].Text=((AirTrans)psycro.Chart.AirTransformations[i-1]).CleanDescription();
+				lswTrasformation.Items[i-1].SubItems[2].Text=string.Format("{0:#0.00}",psycro.Power(psycro.Qs[i-1],psycro.CurrentHs[i-1],psycro.CurrentTs[i-1],psycro.CurrentURs[i-1],psycro.CurrentHs[i],psycro.CurrentTs[i],psycro.CurrentURs[i]));
+				lswTrasformation.Items[i-1].SubItems[3].Text=string.Format("{0:#0.0}",psycro.CurrentTs[i]-psycro.CurrentTs[i-1]);
+				lswTrasformation.Items[i-1].SubItems[4].Text=string.Format("{0:#0.00}",psycro.CurrentXs[i]-psycro.CurrentXs[i-1]);
+				lswTrasformation.Items[i-1].SubItems[5].Text=string.Format("{0:#0.00}",psycro.CurrentHs[i]-psycro.CurrentHs[i-1]);
 			}
 		}
 
@@ -1512,10 +1520,11 @@ namespace AirCalc
 
 		private void lswPoints_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
 		{
-			// The first point cannot be checked, because the calculation below reads index n-1.
-			if(e.Index==0&&e.NewValue==CheckState.Checked)
+			// The first and last points cannot be checked, because the calculation below reads
+			// index n-1 and writes index n+1.
+			if((e.Index==0||e.Index==psycro.CurrentTs.Length-1)&&e.NewValue==CheckState.Checked)
 			{
-				lswPoints.Items[e.Index].Checked=false;
+				e.NewValue=CheckState.Unchecked;
 				return;
 			}
 			if(e.NewValue==CheckState.Unchecked)
@@ -1528,7 +1537,7 @@ namespace AirCalc
 			double T1=psycro.CurrentTs[n-1];
 			double T2=psycro.CurrentTs[n];
 			double alfa=(X2-X1)/(T2-T1);
-			double beta=System.Math.Tan(alfa);
+			double beta=System.Math.Atan2(X2-X1,T2-T1);
 			double gamma=((double)Q2/(double)(Q1+Q2))*System.Math.Sqrt((T2-T1)*(T2-T1)+(X2-X1)*(X2-X1));
 			psycro.CurrentTs[n+1]=(float)(T1+gamma*System.Math.Cos(beta));
 			psycro.CurrentXs[n+1]=(float)(X1+gamma*System.Math.Sin(beta));
@@ -1711,9 +1720,10 @@ namespace AirCalc
 				if(startstring!="")
 				{
 					Close();
-					if(t!=null)
+					System.Threading.Thread download=t;
+					if(download!=null)
 					{
-						t.Abort();
+						download.Abort();
 					}
 					Application.Exit();
 				}
@@ -1815,7 +1825,10 @@ namespace AirCalc
 						FillLists();
 					}
 				}
-				catch{}
+				catch(Exception ex)
+				{
+					MessageBox.Show(this,ex.Message,App.String("CAPTION_SAVE"),MessageBoxButtons.OK,MessageBoxIcon.Error);
+				}
 			}
 		}
 		
@@ -1829,6 +1842,7 @@ namespace AirCalc
 			open.Title=App.String("OPEN");
 			if(open.ShowDialog(this)==DialogResult.OK)
 			{
+				FileStream fs=null;
 				try
 				{
 					// SelectedPoint is set to -1 before selections are cleared and data replaced.
@@ -1838,7 +1852,7 @@ namespace AirCalc
 					lswPoints.SelectedItems.Clear();
 					lswTrasformation.SelectedItems.Clear();
 					string filenamee=open.FileName;
-					FileStream fs=new FileStream(filenamee,FileMode.OpenOrCreate,FileAccess.ReadWrite);
+					fs=new FileStream(filenamee,FileMode.OpenOrCreate,FileAccess.ReadWrite);
 					BinarySerializer b=new BinarySerializer();
 					FileData ff=(FileData)b.Deserialize(fs);
 					ff.CopyTo(psycro);
@@ -1853,7 +1867,15 @@ namespace AirCalc
 					psycro.SelectedPoint=0;
 					lswPoints.Items[0].Selected=true;
 				}
-				catch{}
+				catch(Exception ex)
+				{
+					MessageBox.Show(this,ex.Message,App.String("OPEN"),MessageBoxButtons.OK,MessageBoxIcon.Error);
+				}
+				finally
+				{
+					if(fs!=null)
+						fs.Close();
+				}
 			}
 		}
 		/// <summary>

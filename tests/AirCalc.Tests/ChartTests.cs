@@ -272,5 +272,74 @@ namespace AirCalc.Tests
 				Assert.Equal(1000f, p.Qs[0]);
 			}
 		}
+
+		[Fact]
+		public void ChartShowsHumidityLabelsInItsOwnColour()
+		{
+			using (UIDiagram d = new UIDiagram())
+			{
+				Psycro p = Ui.Psycro(d);
+				p.Chart.HumidityColor = System.Drawing.Color.FromArgb(255, 0, 255);
+				int labelled = 0;
+				using (System.Drawing.Bitmap chart = p.CreateBitmap(false))
+					for (int x = 0; x < chart.Width; x++)
+						for (int y = 0; y < chart.Height; y++)
+							if (chart.GetPixel(x, y).ToArgb() == p.Chart.HumidityColor.ToArgb()) labelled++;
+				Assert.True(labelled > 50);
+			}
+		}
+
+		[Fact]
+		public void SelectingAPointRefreshesBothTransformationsItTouches()
+		{
+			using (UIDiagram d = new UIDiagram())
+			{
+				Psycro p = Ui.Psycro(d);
+				Ui.Point(p, 13, 20, 7); Ui.Point(p, 14, 30, 7);
+				p.SelectedPoint = 14;
+				d.FillSelected();
+				Assert.Equal("10.0", Ui.Cell(d, "lswTrasformation", 13, 3));
+				Ui.Point(p, 12, 15, 7);
+				p.SelectedPoint = 12;
+				d.FillSelected();
+				Assert.Equal("5.0", Ui.Cell(d, "lswTrasformation", 12, 3));
+			}
+		}
+
+		[Fact]
+		public void CheckedPointGetsTheFlowWeightedMixOfItselfAndThePointBefore()
+		{
+			using (UIDiagram d = new UIDiagram())
+			{
+				Psycro p = Ui.Psycro(d);
+				var check = typeof(UIDiagram).GetMethod("lswPoints_ItemCheck", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				Func<int, CheckState> tick = i =>
+				{
+					ItemCheckEventArgs e = new ItemCheckEventArgs(i, CheckState.Checked, CheckState.Unchecked);
+					check.Invoke(d, new object[] { null, e });
+					return e.NewValue;
+				};
+				Ui.Point(p, 0, 30, 9); Ui.Point(p, 1, 10, 5);
+				p.Qs[0] = 1000; p.Qs[1] = 3000;
+				Assert.Equal(CheckState.Checked, tick(1));
+				Assert.Equal(15f, p.CurrentTs[2], 3);
+				Assert.Equal(6f, p.CurrentXs[2], 3);
+				// The first and last points have no neighbour on one side and stay unchecked.
+				Assert.Equal(CheckState.Unchecked, tick(0));
+				Assert.Equal(CheckState.Unchecked, tick(14));
+			}
+		}
+
+		[Fact]
+		public void RejectedSponsorBannersStayUsable()
+		{
+			using (UIDiagram d = new UIDiagram())
+			{
+				object[] banners = { new System.Drawing.Bitmap(10, 10), new System.Drawing.Bitmap(10, 10), new System.Drawing.Bitmap(10, 10), new System.Drawing.Bitmap(10, 10) };
+				typeof(UIDiagram).GetMethod("loadimage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(d, banners);
+				foreach (System.Drawing.Bitmap b in Ui.Get<System.Drawing.Bitmap[]>(d, "SponsorBitmap"))
+					Assert.Equal(10, b.Width);
+			}
+		}
 	}
 }

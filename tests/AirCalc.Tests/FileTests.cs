@@ -117,5 +117,25 @@ namespace AirCalc.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void FailedSaveIsReportedAndNullTextsSurviveACopy()
+		{
+			string file = Temp("busy.ari");
+			using (UIDiagram d = new UIDiagram())
+			{
+				Psycro p = Ui.Psycro(d);
+				Ui.File(d, "m_mnuSaveAs", file);
+				File.Delete(file);
+				Directory.CreateDirectory(file);
+				Ui.Dialog<Form>(d, "m_mnuSave", f => f.Close(), "MessageBoxForm");
+				// A null description is written and read back as an empty one.
+				((AirPoint)p.Chart.AirPoints[0]).Description = null;
+				Chart copy = (Chart)p.Chart.Clone();
+				Assert.Equal("", ((AirPoint)copy.AirPoints[0]).Description);
+				Assert.Equal("P 2", ((AirPoint)copy.AirPoints[1]).Description);
+				Assert.Equal("T 1-2", ((AirTrans)copy.AirTransformations[0]).Description);
+			}
+		}
 	}
 }
