@@ -61,6 +61,7 @@ namespace RalroVio.Controls
 				}
 			}
 			gc.SmoothingMode = SmoothingMode.Default;
+			path.Dispose();
 		}
 
 
@@ -101,6 +102,7 @@ namespace RalroVio.Controls
 
 			// Leaves the Graphics at SmoothingMode.Default, whatever the caller had set.
 			gc.SmoothingMode = SmoothingMode.Default;
+			path.Dispose();
 		}
 	}
 }

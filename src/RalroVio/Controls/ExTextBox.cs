@@ -37,6 +37,8 @@ namespace RalroVio.Controls
 		#endregion
 		#region BorderColor
 		private Color m_BorderColor;
+		// Set while a key whose KeyDown ProcessCmdKey has raised goes on to the control.
+		private bool m_KeyDownRaised;
 		#endregion
 		#region Win32 API
 		[DllImport("user32.dll", EntryPoint="SendMessageA")]
@@ -337,15 +339,17 @@ namespace RalroVio.Controls
 				{
 					case Filters.HEX_NUMBER:
 						integralPart = Convert.ToInt64(value);
-						// Written in lower case with no prefix, e.g. 255 becomes "ff".
-						Text = Convert.ToString(integralPart,16);
+						// Written in lower case with no prefix, e.g. 255 becomes "ff". A value that
+						// fits in 32 bits is written as the 32-bit pattern the getter reads, so -1
+						// becomes "ffffffff".
+						Text = integralPart >= int.MinValue && integralPart <= int.MaxValue ? Convert.ToString((int)integralPart,16) : Convert.ToString(integralPart,16);
 						return;
 
 					case Filters.BINARY_NUMBER:
 						integralPart = Convert.ToInt64(value);
 						// Padded to at least eight digits, e.g. 5 becomes "00000101". Longer
-						// values are not cut.
-						Text = Convert.ToString(integralPart,2).PadLeft(8,'0');
+						// values are not cut. A negative 32-bit value is written as 32 digits.
+						Text = (integralPart >= int.MinValue && integralPart <= int.MaxValue ? Convert.ToString((int)integralPart,2) : Convert.ToString(integralPart,2)).PadLeft(8,'0');
 						return;
                     
 					case Filters.INTEGER_NUMBER:
@@ -386,15 +390,28 @@ namespace RalroVio.Controls
 		#region ProcessCmdKey
 		/// <summary>
 		/// KeyDown is raised before command-key processing. If a handler sets Handled, the key is
-		/// reported as processed and the base class does not see it.
+		/// reported as processed and the base class does not see it. Otherwise the key message goes
+		/// on to the control, whose own KeyDown for it is skipped, so handlers run once per key.
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			KeyEventArgs e = new KeyEventArgs(keyData);
 
+			m_KeyDownRaised = false;
 			OnKeyDown(e);
 			
-			return e.Handled || base.ProcessCmdKey(ref msg, keyData);
+			m_KeyDownRaised = !(e.Handled || base.ProcessCmdKey(ref msg, keyData));
+			return !m_KeyDownRaised;
+		}
+
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			if (m_KeyDownRaised)
+			{
+				m_KeyDownRaised = false;
+				return;
+			}
+			base.OnKeyDown(e);
 		}
 		#endregion
 		#region KeyPress
@@ -555,11 +572,13 @@ namespace RalroVio.Controls
 					gc = Graphics.FromHdc(hDC);
 
 					// Draw our custom border in the style of a Form
-					ControlPaint.DrawBorder(gc, ClientRectangle, BorderColor, ButtonBorderStyle.Solid);
+					// The window DC's origin is the window's corner, so the border is the whole
+					// window, not the client area inside it.
+					ControlPaint.DrawBorder(gc, new Rectangle(0, 0, Width, Height), BorderColor, ButtonBorderStyle.Solid);
                 
-					// Release the DC and dispose of the graphics
-					ReleaseDC(m.HWnd, hDC);
+					// Dispose of the graphics, then release the DC it was built on
 					gc.Dispose ();
+					ReleaseDC(m.HWnd, hDC);
 
 					break;
 				}

@@ -26,6 +26,8 @@ namespace RalroVio.Controls
 		private Color m_buttonBorderColor;
 		private int m_radius;
 		private Image m_image;
+		// Set while a key whose KeyDown ProcessCmdKey has raised goes on to the button.
+		private bool m_KeyDownRaised;
 		private Color m_trasparentColor;
 		private bool m_flash;
 		private string m_text;
@@ -130,7 +132,7 @@ namespace RalroVio.Controls
 			set
 			{
 				// Distruggo il vecchio bitmap
-				if(m_image != null)
+				if(m_image != null && m_image != value)
 					m_image.Dispose();
 
 				// Transparency is applied once, when the image is assigned, with the current
@@ -207,9 +209,10 @@ namespace RalroVio.Controls
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
-			if( disposing && components != null )
+			if( disposing )
 			{
-				components.Dispose();
+				if( components != null )
+					components.Dispose();
 
 				// Disalloco le risorse grafiche
 				if(m_image != null)
@@ -249,8 +252,20 @@ namespace RalroVio.Controls
 			// Chiamo l'evento OnKeyDown
 			base.OnKeyDown(kea);
 
-			// Se non è stato gestito da OnKeyDown provo con la base.ProcessCmdKey
-			return kea.Handled == true ? true : base.ProcessCmdKey(ref msg, keyData);
+			// Se non è stato gestito da OnKeyDown provo con la base.ProcessCmdKey; a key passed on
+			// to the button does not raise KeyDown a second time.
+			m_KeyDownRaised = kea.Handled == true ? false : !base.ProcessCmdKey(ref msg, keyData);
+			return !m_KeyDownRaised;
+		}
+
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			if (m_KeyDownRaised)
+			{
+				m_KeyDownRaised = false;
+				return;
+			}
+			base.OnKeyDown(e);
 		}
 
 		/// <summary>
@@ -409,9 +424,9 @@ namespace RalroVio.Controls
 			{
 				// Simulo l'evento click
 				this.PerformClick();
-				// Handled stays false, so ProcessCmdKey still passes Return on to the base
-				// processing.
-				e.Handled = false;
+				// Handled ends the key here, so the same Return raises no KeyPress and no second
+				// click.
+				e.Handled = true;
 			}
 		}
 
