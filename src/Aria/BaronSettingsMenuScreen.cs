@@ -87,14 +87,14 @@ namespace Aria
 
             // Add entries to the menu.
             MenuEntries.Add(spawnMenuEntry);
-            // The order of these Add calls sets the on-screen order. collisionsMenuEntry is wired
-            // above but never added, so its handlers cannot be reached from this menu.
+            // The order of these Add calls sets the on-screen order.
             MenuEntries.Add(maximumVelocityMenuEntry);
             MenuEntries.Add(accelMenuEntry);
             MenuEntries.Add(dragMenuEntry);
             MenuEntries.Add(radiusMenuEntry);
             MenuEntries.Add(massMenuEntry);
             MenuEntries.Add(lifeMenuEntry);
+            MenuEntries.Add(collisionsMenuEntry);
             MenuEntries.Add(damageMenuEntry);
             MenuEntries.Add(pointValueMenuEntry);
             MenuEntries.Add(fadeInMenuEntry);

@@ -61,8 +61,8 @@ namespace Aria
                     WorldRules.LoadedSongs = (new MediaLibrary().Songs);
             }
 
-			// These handlers are added on every Initialize and never removed in the code shown, so
-			// each further call adds another pair of subscriptions.
+			// These handlers and the bloom component are released in UnloadContent, when the screen
+			// is removed.
 			MediaPlayer.ActiveSongChanged += new EventHandler(nextSong);
 			MediaPlayer.MediaStateChanged += new EventHandler(mediaStateChanged);
 			songChanged = false;
@@ -141,6 +141,10 @@ namespace Aria
 			}
             // Assumes content is not null, which LoadContent guarantees.
             content.Unload();
+			MediaPlayer.ActiveSongChanged -= nextSong;
+			MediaPlayer.MediaStateChanged -= mediaStateChanged;
+			ScreenManager.Game.Components.Remove(bloomComponent);
+			bloomComponent.Dispose();
         }
   	
 		/// <summary>

@@ -85,11 +85,23 @@ namespace Aria
                     doc.PreserveWhitespace = true;
                     FileStream fs = new FileStream(container.Path + "UserConfig.xml", FileMode.Open, FileAccess.Read);
                     XmlReader xmlReader = XmlReader.Create(fs);
-                    doc.Load(xmlReader);
-                    // The reader is closed before the stream. An exception thrown in Load skips
-                    // both Close calls.
-                    xmlReader.Close();
-                    fs.Close();
+                    try
+                    {
+                        doc.Load(xmlReader);
+                    }
+                    catch (XmlException)
+                    {
+                        // A file that is not well-formed is left as it is, and the popup shows
+                        // only its frame, as with no device.
+                        container.Dispose();
+                        return;
+                    }
+                    finally
+                    {
+                        // The reader is closed before the stream, also when Load throws.
+                        xmlReader.Close();
+                        fs.Close();
+                    }
 
                     // Initializes various variables and nodes based on the high score information.
                     XmlNode userConfig = doc.DocumentElement;

@@ -23,8 +23,8 @@ namespace Aria
         IAsyncResult result;
         MenuEntry buyMenuEntry;
         /// <summary>
-        /// Stays true until a selector returns a device. After that, IsConnected on the stored
-        /// device decides whether to ask again.
+        /// True until a selector returns a device, and again after one returns none. While it is
+        /// false, IsConnected on the stored device decides whether to ask again.
         /// </summary>
         bool noDevice = true;
         bool playGame = false;
@@ -77,6 +77,8 @@ namespace Aria
                     noDevice = false;
                     ViewHighScores();
                 }
+                else
+                    noDevice = true;
                 viewScores = false;
             }
 
@@ -88,6 +90,8 @@ namespace Aria
                     noDevice = false;
                     PlayGame();
                 }
+                else
+                    noDevice = true;
                 playGame = false;
             }
 

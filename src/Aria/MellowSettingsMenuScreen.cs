@@ -79,8 +79,8 @@ namespace Aria
             dieOnTouchMenuEntry.Decremented += DieOnTouchMenuEntrySelected;
             dieOnTouchMenuEntry.Incremented += DieOnTouchMenuEntrySelected;
 
-            // These calls fix the entries' display and navigation order. Synchronized sits between
-            // life and damage.
+            // These calls fix the entries' display and navigation order. Collisions and
+            // Synchronized sit between life and damage.
             MenuEntries.Add(spawnMenuEntry);
             MenuEntries.Add(maximumVelocityMenuEntry);
             MenuEntries.Add(accelMenuEntry);
@@ -88,6 +88,7 @@ namespace Aria
             MenuEntries.Add(radiusMenuEntry);
             MenuEntries.Add(massMenuEntry);
             MenuEntries.Add(lifeMenuEntry);
+            MenuEntries.Add(collisionsMenuEntry);
             MenuEntries.Add(synchronizedMenuEntry);
             MenuEntries.Add(damageMenuEntry);
             MenuEntries.Add(pointValueMenuEntry);

@@ -321,7 +321,8 @@ namespace Aria
         protected override void OnCancel()
         {
             // The playlist is committed only on leaving the screen. If none is chosen, the songs
-            // loaded by a source switch stay in place.
+            // loaded by a source switch stay in place, and no saved playlist index is kept for
+            // them.
             if (playlist >= 0)
             {
                 WorldRules.LoadedSongs= playlists[playlist].Songs;
@@ -330,6 +331,11 @@ namespace Aria
                 WorldRules.Playlist = playlist;
                 WorldRules.PlaylistName = playlists[playlist].Name;
 
+            }
+            else
+            {
+                WorldRules.Playlist = -1;
+                WorldRules.PlaylistName = "All Music";
             }
 
             // Leaving the screen always happens, whether or not a playlist was stored.

@@ -423,7 +423,7 @@ namespace Aria
             }
             else
             {
-                ScreenManager.SpriteBatch.DrawString(spriteFont, "Total: " + gameScores[4],
+                ScreenManager.SpriteBatch.DrawString(spriteFont, "Total: " + Math.Round(gameScores[4], 2),
                     new Vector2(spacing, 256),
                     Color.Yellow, 0, Vector2.Zero, 1f, SpriteEffects.None, 1);
             }

@@ -144,6 +144,7 @@ namespace Aria
             MenuEntries.Add(radiusMenuEntry);
             MenuEntries.Add(massMenuEntry);
             MenuEntries.Add(lifeMenuEntry);
+            MenuEntries.Add(collisionsMenuEntry);
             MenuEntries.Add(synchronizedMenuEntry);
             MenuEntries.Add(damageMenuEntry);
             MenuEntries.Add(pointValueMenuEntry);

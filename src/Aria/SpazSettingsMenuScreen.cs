@@ -83,6 +83,7 @@ namespace Aria
             MenuEntries.Add(radiusMenuEntry);
             MenuEntries.Add(massMenuEntry);
             MenuEntries.Add(lifeMenuEntry);
+            MenuEntries.Add(collisionsMenuEntry);
             MenuEntries.Add(damageMenuEntry);
             MenuEntries.Add(pointValueMenuEntry);
             MenuEntries.Add(fadeInMenuEntry);

@@ -94,6 +94,14 @@ namespace Aria.Tests
             music.HandleInput(Play.Press(Buttons.B));
             Assert.Equal("Beats", WorldRules.PlaylistName);
             Assert.Equal(1, WorldRules.LoadedSongs.Count);
+            // A new source loads all its songs; leaving without a playlist keeps no old index.
+            Choose(options, 1);
+            music = Assert.IsType<MusicMenuScreen>(Play.Top);
+            Choose(music, 4);
+            music.HandleInput(Play.Press(Buttons.B));
+            Assert.Equal(-1, WorldRules.Playlist);
+            Assert.Equal(2, WorldRules.LoadedSongs.Count);
+            WorldRules.source = null;
             WorldRules.LoadedSongs = library;
         });
 
@@ -136,6 +144,10 @@ namespace Aria.Tests
 
             HighScoreScreen table = new HighScoreScreen("beat", (float)WorldRules.LoadedSongs[0].Duration.TotalSeconds, 0);
             Assert.StartsWith(name + ": 700\n" + name + ": 500\n" + name + ": 300\n", Play.Get<string>(table, "standardScores"));
+
+            // A config that is not well-formed shows an empty table.
+            File.WriteAllText(ConfigFile, "<UserConfig><Songs>");
+            Assert.Equal("", Play.Get<string>(new HighScoreScreen("beat", 1, 0), "title"));
         });
 
         [Fact]
@@ -157,7 +169,16 @@ namespace Aria.Tests
             Assert.Equal(WorldRules.defaultRingSize - 10, WorldRules.RingSize);
 
             Choose(settings, 2);
-            Choose(Assert.IsType<EnemySettingsMenuScreen>(Play.Top), 5);
+            MenuScreen enemies = Assert.IsType<EnemySettingsMenuScreen>(Play.Top);
+            System.Func<bool>[] collide = { () => WorldRules.BaronCollisions, () => WorldRules.DartCollisions, () => WorldRules.MellowCollisions,
+                () => WorldRules.SeekerCollisions, () => WorldRules.SpazCollisions, () => WorldRules.WreckerCollisions };
+            for (int i = 0; i < collide.Length; i++)
+            {
+                // Each enemy menu lists Collisions after Life.
+                Choose(enemies, i);
+                Choose((MenuScreen)Play.Top, 7);
+                Assert.True(collide[i]());
+            }
             Assert.IsType<WreckerSettingsMenuScreen>(Play.Top);
 
             Choose(settings, 3);

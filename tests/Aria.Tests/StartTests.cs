@@ -92,6 +92,10 @@ namespace Aria.Tests
                 Assert.Empty(world.playingShips);
                 Play.Frames(2);
                 Assert.True(Play.Get<bool>(game, "validName"));
+                // The first game's bloom component and media handlers left with it.
+                Assert.Single(Play.Game.Components.OfType<BloomComponent>());
+                var songChanged = typeof(AriaGame).Assembly.GetType("Microsoft.Xna.Framework.Media.MediaPlayer").GetField("ActiveSongChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                Assert.Single(((System.Delegate)songChanged.GetValue(null)).GetInvocationList());
                 // Back to the menu, as the pause menu's Quit does.
                 LoadingScreen.Load(Play.Screens, (s, e) => { Play.Screens.AddScreen(new BackgroundScreen()); Play.Screens.AddScreen(new MainMenuScreen()); }, false);
                 for (int i = 0; i < 300 && !(Play.Top is MainMenuScreen); i++)
