@@ -339,17 +339,19 @@ namespace RalroVio.Controls
 				{
 					case Filters.HEX_NUMBER:
 						integralPart = Convert.ToInt64(value);
-						// Written in lower case with no prefix, e.g. 255 becomes "ff". A value that
-						// fits in 32 bits is written as the 32-bit pattern the getter reads, so -1
-						// becomes "ffffffff".
-						Text = integralPart >= int.MinValue && integralPart <= int.MaxValue ? Convert.ToString((int)integralPart,16) : Convert.ToString(integralPart,16);
+						// A negative 32-bit value keeps only the 32-bit pattern the getter reads, so
+						// -1 becomes "ffffffff".
+						if (integralPart < 0 && integralPart >= int.MinValue) integralPart &= uint.MaxValue;
+						// Written in lower case with no prefix, e.g. 255 becomes "ff".
+						Text = Convert.ToString(integralPart,16);
 						return;
 
 					case Filters.BINARY_NUMBER:
 						integralPart = Convert.ToInt64(value);
+						if (integralPart < 0 && integralPart >= int.MinValue) integralPart &= uint.MaxValue;
 						// Padded to at least eight digits, e.g. 5 becomes "00000101". Longer
-						// values are not cut. A negative 32-bit value is written as 32 digits.
-						Text = (integralPart >= int.MinValue && integralPart <= int.MaxValue ? Convert.ToString((int)integralPart,2) : Convert.ToString(integralPart,2)).PadLeft(8,'0');
+						// values are not cut; a negative 32-bit value gives its 32 digits.
+						Text = Convert.ToString(integralPart,2).PadLeft(8,'0');
 						return;
                     
 					case Filters.INTEGER_NUMBER:
