@@ -107,8 +107,9 @@ namespace Aria
                     XmlNode userConfig = doc.DocumentElement;
                     XmlNodeList songList = userConfig.SelectNodes("Songs/Song");
                     // If no song matches, the first song's scores are shown under the requested
-                    // song's title. An empty Songs list leaves currentSong null, and the
-                    // SelectSingleNode call below then throws.
+                    // song's title: that song is the defaults' template, whose scores are empty.
+                    // An empty Songs list leaves currentSong null, and the SelectSingleNode call
+                    // below then throws.
                     XmlNode currentSong = songList[0];
                     foreach (XmlNode item in songList)
                     {

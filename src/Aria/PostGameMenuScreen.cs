@@ -225,8 +225,9 @@ namespace Aria
                         else if (songList[songList.Count - 1].Equals(song))
                         {
                             // Only reached when no earlier song matched, so the song is new. A
-                            // deep copy of the first song supplies the HighScores layout before
-                            // its name and duration are overwritten.
+                            // deep copy of the first song, the defaults' template with empty
+                            // scores, supplies the HighScores layout before its name and
+                            // duration are overwritten.
                             current = songList[0].CloneNode(true);
                             root.SelectSingleNode("Songs").AppendChild(current);
                             current.SelectSingleNode("Name").InnerText = this.song.Name;

@@ -149,6 +149,14 @@ namespace Aria.Tests
             audio.songDuration = 1;
             world.Update(1);
             Assert.NotEmpty(world.Enemies);
+            // A nearly full list damps the same rolls to almost nothing.
+            int spawned = world.Enemies.Count, full = world.maxEnemies - 1;
+            while (world.Enemies.Count < full)
+                world.Enemies.Add(world.Enemies[0]);
+            world.random = new System.Random(1);
+            world.Update(1);
+            Assert.Equal(full, world.Enemies.Count);
+            world.Enemies.RemoveRange(spawned, full - spawned);
             foreach (Enemy enemy in world.Enemies.ToArray())
                 enemy.Die(world.Actors[0]);
             fourth.Die(world.Actors[0]);
