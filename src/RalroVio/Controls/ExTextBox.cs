@@ -522,7 +522,7 @@ namespace RalroVio.Controls
 				case Filters.BINARY_NUMBER:
 				case Filters.TRUEFALSE_NUMBER:
 					if (e.KeyChar == AsciiKeys.BACKSPACE || 
-						( e.KeyChar >= '0' && e.KeyChar <= '1' ))
+						(e.KeyChar >= AsciiKeys.DIGIT_0 && e.KeyChar <= AsciiKeys.DIGIT_1))
 					{
 						e.Handled = false;
 					}

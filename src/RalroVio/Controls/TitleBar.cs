@@ -151,10 +151,9 @@ namespace RalroVio.Controls
             }
             set
             {
-                HorizontalAlignment align = value;
                 // An unlisted value leaves the stored alignment unchanged, but the control still
                 // repaints.
-                switch (align)
+                switch (value)
                 {
                     case HorizontalAlignment.Left :
                         m_HTextAlign = StringAlignment.Near;
@@ -192,10 +191,9 @@ namespace RalroVio.Controls
             }
             set
             {
-                VerticalAlignment align = value;
                 // Top and Bottom map to Near and Far. Any other value keeps the previous
                 // alignment.
-                switch (align)
+                switch (value)
                 {
                     case VerticalAlignment.Top :
                         m_VTextAlign = StringAlignment.Near;

@@ -254,7 +254,7 @@ namespace RalroVio.Controls
 
 			// Se non è stato gestito da OnKeyDown provo con la base.ProcessCmdKey; a key passed on
 			// to the button does not raise KeyDown a second time.
-			m_KeyDownRaised = kea.Handled == true ? false : !base.ProcessCmdKey(ref msg, keyData);
+			m_KeyDownRaised = !(kea.Handled || base.ProcessCmdKey(ref msg, keyData));
 			return !m_KeyDownRaised;
 		}
 
