@@ -95,9 +95,7 @@ namespace AirCalc
 			else 
 				lang = Languages.ENGLISH;
 
-			string s = key;  
-					
-			switch(s)
+			switch(key)
 			{ 
 
 				// PAY_SW, PAY_SWBB, UPDATE_SW and SITE return web addresses rather than labels,

@@ -141,8 +141,6 @@ namespace AirCalc
 				Rectangle rect_text=new Rectangle(rect_back.Left+24,rect_back.Top,rect_back.Width-rect_back.Left-24,rect_back.Height);
 				Rectangle rect_image=new Rectangle(rect_left.Left+2,rect_left.Top+1,16,16);
 
-				MenuItem item=(MenuItem)sender;
-
 				if (Text!="-") 
 					{
 					if (Enabled==false)
@@ -242,14 +240,13 @@ namespace AirCalc
 				int int_shortcut=(int)Shortcut;
 				int key=int_shortcut & 0xff;
 
-				// Bits 0x20000, 0x10000 and 0x40000 are the Keys.Control, Keys.Shift and Keys.Alt
-				// modifiers, so Ctrl+Shift+S gives "Ctrl+Shift+S".
-				if ((int_shortcut & 0x00020000)>0)m_shortcut+="Ctrl+";
-				if ((int_shortcut & 0x00010000)>0)m_shortcut+="Shift+";
-				if ((int_shortcut & 0x00040000)>0)m_shortcut+="Alt+";
+				// The modifier bits, so Ctrl+Shift+S gives "Ctrl+Shift+S".
+				if ((int_shortcut & (int)Keys.Control)>0)m_shortcut+="Ctrl+";
+				if ((int_shortcut & (int)Keys.Shift)>0)m_shortcut+="Shift+";
+				if ((int_shortcut & (int)Keys.Alt)>0)m_shortcut+="Alt+";
 
-				// Low byte 0x70 to 0x7B is F1 to F12: 0x71 gives "F2".
-				if (key>=0x70 && key<=0x7B) m_shortcut+=("F"+(key-0x70+1));
+				// Low byte F1 to F12: Keys.F2 gives "F2".
+				if (key>=(int)Keys.F1 && key<=(int)Keys.F12) m_shortcut+=("F"+(key-(int)Keys.F1+1));
 				else
 					{
 					if (Shortcut==Shortcut.Del) m_shortcut+="Del";

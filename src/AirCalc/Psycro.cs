@@ -294,7 +294,6 @@ namespace AirCalc
         public float Xsat(float T)
         {
             float UR = 100;
-            float P = this.P;
             float psat = this.Calcps(T);
             return 0.62128F * UR / 100 * psat / (P - psat * UR / 100) * 1000;
         }
@@ -1184,7 +1183,7 @@ namespace AirCalc
         /// </summary>
         public bool Fill(float CurrentT, float CurrentX, bool fillpoints)
         {
-            float a;
+            float X;
             float CurrentUR;
             float T;
             float H;
@@ -1199,7 +1198,7 @@ namespace AirCalc
             }
             else
             {
-                a = CurrentX;
+                X = CurrentX;
             }
             if (CurrentT < MinT)
             {
@@ -1214,9 +1213,9 @@ namespace AirCalc
                 T = CurrentT;
             }
 
-            H = this.H(T, a) / 1000;
-           CurrentUR = this.UR(a, T, this.P);
-           if (CurrentUR <= 100 && a >= 0 && H > MinH && H < MaxH)
+            H = this.H(T, X) / 1000;
+           CurrentUR = this.UR(X, T, this.P);
+           if (CurrentUR <= 100 && X >= 0 && H > MinH && H < MaxH)
             {
                 if (fillpoints)
                 {
@@ -1230,7 +1229,7 @@ namespace AirCalc
                             "{0:0.0}", T), System.Globalization.NumberFormatInfo.InvariantInfo);
                         SelectedX = Convert.ToSingle(
                             String.Format(System.Globalization.NumberFormatInfo.InvariantInfo,
-                            "{0:0.00}", a), System.Globalization.NumberFormatInfo.InvariantInfo);
+                            "{0:0.00}", X), System.Globalization.NumberFormatInfo.InvariantInfo);
                         SelectedH = Convert.ToSingle(
                             String.Format(System.Globalization.NumberFormatInfo.InvariantInfo,
                             "{0:0.00}", H), System.Globalization.NumberFormatInfo.InvariantInfo);
@@ -1245,7 +1244,7 @@ namespace AirCalc
                     {
                         // If the round trip throws, the unrounded values are stored instead.
                         SelectedT = T;
-                        SelectedX = a;
+                        SelectedX = X;
                         SelectedH = H;
                         SelectedUR = CurrentUR;
                     }
@@ -1275,8 +1274,8 @@ namespace AirCalc
                 // Inverts the PaintMe transform for a zero offset: T = x/sx + MinT - 1 and X = 37
                 // - y/sy. sx and sy hold whatever the last PaintMe call set, and CreateBitmap
                 // overwrites them with 1180x850 export scales until the next screen paint.
-                float tx = (float)(e.X / sx);
-                float ty = (float)(e.Y / sy);
+                float tx = e.X / sx;
+                float ty = e.Y / sy;
                 cursorT = tx + MinT - 1;
                 cursorX = 37 - ty;
                 m_tooltipindex = -1;
@@ -1295,8 +1294,8 @@ namespace AirCalc
             }
             if (e.Button == MouseButtons.Right)
             {
-                float tx = (float)(e.X / sx);
-                float ty = (float)(e.Y / sy);
+                float tx = e.X / sx;
+                float ty = e.Y / sy;
                 cursorT = tx + MinT - 1;
                 cursorX = 37 - ty;
                 m_tooltipindex = -1;
@@ -1320,8 +1319,8 @@ namespace AirCalc
             {
                 if (e != null)
                 {
-                    float tx = (float)(e.X / sx);
-                    float ty = (float)(e.Y / sy);
+                    float tx = e.X / sx;
+                    float ty = e.Y / sy;
                     float ur = this.UR(37 - ty, tx + MinT - 1, this.P);
                     // Clicks above the saturation curve (UR over 100) or below X = 0 are ignored.
                     if (ur > 100 || ur < 0)
@@ -1356,8 +1355,8 @@ namespace AirCalc
                 Cursor cur = this.Cursor;
                 if (e != null)
                 {
-                    float tx = (float)(e.X / sx);
-                    float ty = (float)(e.Y / sy);
+                    float tx = e.X / sx;
+                    float ty = e.Y / sy;
                     float ur = this.UR(37 - ty, tx + MinT - 1, this.P);
                     if (ur > 100 || ur < 0)
                     {

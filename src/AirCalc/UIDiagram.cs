@@ -1271,8 +1271,7 @@ namespace AirCalc
 			{
 				// While selectedsponsor is still -1, indexing throws and the click is ignored by
 				// the catch.
-				string s=SponsorLink[selectedsponsor];
-				OpenSponsorLink(s);
+				OpenSponsorLink(SponsorLink[selectedsponsor]);
 			}
 			catch{}
 		}
@@ -1312,8 +1311,7 @@ namespace AirCalc
 		{
 			try
 			{
-				string s=SponsorLink[selectedsponsor];
-				OpenSponsorLink(s);
+				OpenSponsorLink(SponsorLink[selectedsponsor]);
 			}
 			catch{}
 		}
@@ -1322,8 +1320,7 @@ namespace AirCalc
 		{
 			try
 			{
-				string s=SponsorLink[selectedsponsor];
-				OpenSponsorLink(s);
+				OpenSponsorLink(SponsorLink[selectedsponsor]);
 			}
 			catch{}
 		}
@@ -1536,9 +1533,8 @@ namespace AirCalc
 			double X2=psycro.CurrentXs[n];
 			double T1=psycro.CurrentTs[n-1];
 			double T2=psycro.CurrentTs[n];
-			double alfa=(X2-X1)/(T2-T1);
 			double beta=System.Math.Atan2(X2-X1,T2-T1);
-			double gamma=((double)Q2/(double)(Q1+Q2))*System.Math.Sqrt((T2-T1)*(T2-T1)+(X2-X1)*(X2-X1));
+			double gamma=(Q2/(Q1+Q2))*System.Math.Sqrt((T2-T1)*(T2-T1)+(X2-X1)*(X2-X1));
 			psycro.CurrentTs[n+1]=(float)(T1+gamma*System.Math.Cos(beta));
 			psycro.CurrentXs[n+1]=(float)(X1+gamma*System.Math.Sin(beta));
 			psycro.Invalidate();
@@ -1784,7 +1780,7 @@ namespace AirCalc
 		private void SaveChart(bool dialog)
 		{			
 			DialogResult res=DialogResult.OK;
-			string filenamee=psycro.Chart.Name+".ari";
+			string filename=psycro.Chart.Name+".ari";
 			// The file dialog appears when Save As is requested, or when the chart has no name or
 			// no file name. Otherwise the chart is written to Chart.FileName without asking.
 			if(dialog||psycro.Chart.Name==""||psycro.Chart.FileName=="")
@@ -1800,9 +1796,9 @@ namespace AirCalc
 				res=save.ShowDialog(this);
 				if(res==DialogResult.OK)
 				{
-					filenamee=save.FileName;
-					psycro.Chart.FileName=filenamee;
-					psycro.Chart.Name=Path.GetFileNameWithoutExtension(filenamee);	
+					filename=save.FileName;
+					psycro.Chart.FileName=filename;
+					psycro.Chart.Name=Path.GetFileNameWithoutExtension(filename);	
 					FillLists();
 				}
 			}
@@ -1812,16 +1808,16 @@ namespace AirCalc
 				{
 					FileData ff=new FileData();
 					ff.CopyFrom(psycro);
-					filenamee=psycro.Chart.FileName;
-					FileStream fs=new FileStream(filenamee,FileMode.Create,FileAccess.ReadWrite);
+					filename=psycro.Chart.FileName;
+					FileStream fs=new FileStream(filename,FileMode.Create,FileAccess.ReadWrite);
 					fs.Position=0;
 					BinarySerializer b=new BinarySerializer();
 					b.Serialize(fs,ff);
 					fs.Close();
 					if(psycro.Chart.Name=="")
 					{
-						psycro.Chart.FileName=filenamee;
-						psycro.Chart.Name=Path.GetFileNameWithoutExtension(filenamee);	
+						psycro.Chart.FileName=filename;
+						psycro.Chart.Name=Path.GetFileNameWithoutExtension(filename);	
 						FillLists();
 					}
 				}
@@ -1851,12 +1847,12 @@ namespace AirCalc
 					psycro.SelectedPoint=-1;
 					lswPoints.SelectedItems.Clear();
 					lswTrasformation.SelectedItems.Clear();
-					string filenamee=open.FileName;
-					fs=new FileStream(filenamee,FileMode.OpenOrCreate,FileAccess.ReadWrite);
+					string filename=open.FileName;
+					fs=new FileStream(filename,FileMode.OpenOrCreate,FileAccess.ReadWrite);
 					BinarySerializer b=new BinarySerializer();
 					FileData ff=(FileData)b.Deserialize(fs);
 					ff.CopyTo(psycro);
-					psycro.Chart.FileName=filenamee;
+					psycro.Chart.FileName=filename;
 					// SetAltitude runs after CopyTo so that the pressure text in the status bar
 					// and the lists reflect the loaded altitude.
 					SetAltitude(psycro.Altitude);
@@ -1884,7 +1880,7 @@ namespace AirCalc
 		/// </summary>
 		private void CreateMainMenu()
 		{
-			GraphicMenuItem xx;
+			GraphicMenuItem separator;
 			Color backColorLeft=Color.FromArgb(230,230,230);
 			Color backColorRight=Color.White;
 			/****************************************************/
@@ -1901,10 +1897,10 @@ namespace AirCalc
 			m_mnuFile.MenuItems 				.Add(m_mnuOpen);			
 			m_mnuOpen.Click += new EventHandler(m_mnuOpen_Click);
 
-			xx									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
-			xx.BackgroudColorLeft=backColorLeft;
-			xx.BackgroudColorRight=backColorRight;
-			this.m_mnuFile.MenuItems				.Add(xx); //-------
+			separator									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
+			separator.BackgroudColorLeft=backColorLeft;
+			separator.BackgroudColorRight=backColorRight;
+			this.m_mnuFile.MenuItems				.Add(separator); //-------
 			m_mnuSave							=new GraphicMenuItem(App.String("MENU_SAVE")			,imlmenu.Images[(int)mnuimages.SAVE],SystemInformation.MenuFont);
 			m_mnuSave.BackgroudColorLeft=backColorLeft;
 			m_mnuSave.BackgroudColorRight=backColorRight;
@@ -1920,10 +1916,10 @@ namespace AirCalc
 			m_mnuExportToImage.BackgroudColorRight=backColorRight;
 			this.m_mnuFile.MenuItems				.Add(m_mnuExportToImage);
 			m_mnuExportToImage.Click += new EventHandler(m_mnuExportToImage_Click);
-			xx									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
-			xx.BackgroudColorLeft=backColorLeft;
-			xx.BackgroudColorRight=backColorRight;
-			this.m_mnuFile.MenuItems				.Add(xx); //-------
+			separator									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
+			separator.BackgroudColorLeft=backColorLeft;
+			separator.BackgroudColorRight=backColorRight;
+			this.m_mnuFile.MenuItems				.Add(separator); //-------
 			m_mnuExit							=new GraphicMenuItem(App.String("MENU_EXIT")			,null,SystemInformation.MenuFont);
 			m_mnuExit.BackgroudColorLeft=backColorLeft;
 			m_mnuExit.BackgroudColorRight=backColorRight;
@@ -1937,10 +1933,10 @@ namespace AirCalc
 			m_mnuChartProperties.BackgroudColorRight=backColorRight;
 			this.m_mnuChart.MenuItems			 	.Add(m_mnuChartProperties);			
 			m_mnuChartProperties.Click += new EventHandler(m_mnuChartProperties_Click);
-			xx									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
-			xx.BackgroudColorLeft=backColorLeft;
-			xx.BackgroudColorRight=backColorRight;
-			this.m_mnuChart.MenuItems				.Add(xx); //-------
+			separator									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
+			separator.BackgroudColorLeft=backColorLeft;
+			separator.BackgroudColorRight=backColorRight;
+			this.m_mnuChart.MenuItems				.Add(separator); //-------
 			m_mnuPointProperties				=new GraphicMenuItem(App.String("MENU_POINTPROPERTIES")	,imlmenu.Images[(int)mnuimages.POINT],SystemInformation.MenuFont);
 			m_mnuPointProperties.BackgroudColorLeft=backColorLeft;
 			m_mnuPointProperties.BackgroudColorRight=backColorRight;
@@ -1951,10 +1947,10 @@ namespace AirCalc
 			m_mnuTransProperties.BackgroudColorRight=backColorRight;
 			this.m_mnuChart.MenuItems			 	.Add(m_mnuTransProperties);			
 			m_mnuTransProperties.Click += new EventHandler(m_mnuTransProperties_Click);
-			xx									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
-			xx.BackgroudColorLeft=backColorLeft;
-			xx.BackgroudColorRight=backColorRight;
-			this.m_mnuChart.MenuItems				.Add(xx); //-------
+			separator									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
+			separator.BackgroudColorLeft=backColorLeft;
+			separator.BackgroudColorRight=backColorRight;
+			this.m_mnuChart.MenuItems				.Add(separator); //-------
 			m_mnuDefineByMix					=new GraphicMenuItem(App.String("MENU_DEFINEBYMIX")		,null,SystemInformation.MenuFont);
 			m_mnuDefineByMix.BackgroudColorLeft=backColorLeft;
 			m_mnuDefineByMix.BackgroudColorRight=backColorRight;
@@ -1983,19 +1979,19 @@ namespace AirCalc
 			m_mnuHelpMe.BackgroudColorRight=backColorRight;
 			m_mnuHelp							.MenuItems.Add(m_mnuHelpMe);			
 			m_mnuHelpMe.Click += new EventHandler(m_mnuHelpMe_Click);
-			xx									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
-			xx.BackgroudColorLeft=backColorLeft;
-			xx.BackgroudColorRight=backColorRight;
-			m_mnuHelp							.MenuItems.Add(xx); //-------
+			separator									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
+			separator.BackgroudColorLeft=backColorLeft;
+			separator.BackgroudColorRight=backColorRight;
+			m_mnuHelp							.MenuItems.Add(separator); //-------
 			m_mnuSupport						=new GraphicMenuItem(App.String("MENU_SUPPORT")			,null,SystemInformation.MenuFont);
 			m_mnuSupport.BackgroudColorLeft=backColorLeft;
 			m_mnuSupport.BackgroudColorRight=backColorRight;
 			m_mnuHelp							.MenuItems.Add(m_mnuSupport);		
 			m_mnuSupport.Click += new EventHandler(m_mnuSupport_Click);
-			xx									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
-			xx.BackgroudColorLeft=backColorLeft;
-			xx.BackgroudColorRight=backColorRight;
-			m_mnuHelp							.MenuItems.Add(xx); //-------
+			separator									=new GraphicMenuItem("-"		,null,SystemInformation.MenuFont);
+			separator.BackgroudColorLeft=backColorLeft;
+			separator.BackgroudColorRight=backColorRight;
+			m_mnuHelp							.MenuItems.Add(separator); //-------
 			m_mnuUpdate							=new GraphicMenuItem(App.String("MENU_UPDATE")			,imlmenu.Images[(int)mnuimages.UPDATE],SystemInformation.MenuFont);
 			m_mnuUpdate.BackgroudColorLeft=backColorLeft;
 			m_mnuUpdate.BackgroudColorRight=backColorRight;

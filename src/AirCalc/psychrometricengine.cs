@@ -202,7 +202,7 @@ namespace AirCalc
 			{
 				AirPoint aPoint = new AirPoint();
 				aPoint.Description = "P " + (i + 1).ToString();
-				aPoint.PointColor = (Color) Psycro.TransfColors[i];
+				aPoint.PointColor = Psycro.TransfColors[i];
 				AirPoints.Add(aPoint);
 			}
 
@@ -213,7 +213,7 @@ namespace AirCalc
 			{
 				AirTrans aTrans = new AirTrans();
 				aTrans.Description = "T " + (i).ToString() + "-" + (i+1).ToString();
-				aTrans.TransColor = (Color) Psycro.TransfColors[i - 1];
+				aTrans.TransColor = Psycro.TransfColors[i - 1];
 				AirTransformations.Add(aTrans);
 			}
 			
