@@ -218,7 +218,6 @@ namespace Aria
             }
             else
             {
-                if (Velocity.LengthSquared() <= 0.0f) Velocity = Velocity;
                 // The length check skips a stopped enemy, because a zero vector has no direction
                 // to normalize.
                 if (Velocity.Length() != 0.0f) Velocity = Vector2.Normalize(Velocity) * world.spazVelocity;

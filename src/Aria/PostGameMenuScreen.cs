@@ -189,15 +189,15 @@ namespace Aria
                                         // playing ship scored highest. If no such ship scored
                                         // above zero, the name stays empty.
                                         String name = "";
-                                        float n = 0;
+                                        float topScore = 0;
                                         foreach (SignedInGamer g in Gamer.SignedInGamers)
                                         {
                                             for (int i = 0; i < 4; i++)
                                                 if (g.PlayerIndex == world.Ships[i].PlayerIndex && world.Ships[i].Playing
-                                                   && gameScores[i] > n)
+                                                   && gameScores[i] > topScore)
                                                 {
                                                     name = g.Gamertag;
-                                                    n = gameScores[i];
+                                                    topScore = gameScores[i];
                                                 }
                                         }
                                         score.SelectSingleNode("Name").InnerText = name;
@@ -245,15 +245,15 @@ namespace Aria
                             hsList[0].SelectSingleNode("Score").InnerText = gameScores[4].ToString();
 
                             String name = "";
-                            float n = 0;
+                            float topScore = 0;
                             foreach (SignedInGamer g in Gamer.SignedInGamers)
                             {
                                 for (int i = 0; i < 4; i++)
                                     if (g.PlayerIndex == world.Ships[i].PlayerIndex && world.Ships[i].Playing
-                                       && gameScores[i] > n)
+                                       && gameScores[i] > topScore)
                                     {
                                         name = g.Gamertag;
-                                        n = gameScores[i];
+                                        topScore = gameScores[i];
                                     }
                             }
                             hsList[0].SelectSingleNode("Name").InnerText = name;

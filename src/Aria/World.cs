@@ -122,8 +122,8 @@ namespace Aria
                        
             // The star area reaches 512 units past the world on every side, so stars still cover
             // the view when it follows ships near an edge.
-            starfield = new Starfield(starCount, new Rectangle(-512, -512, (int)this.dimensions.X + 1024,
-                    (int)this.dimensions.Y + 1024));
+            starfield = new Starfield(starCount, new Rectangle(-starfieldBuffer, -starfieldBuffer, (int)this.dimensions.X + 2 * starfieldBuffer,
+                    (int)this.dimensions.Y + 2 * starfieldBuffer));
 
             actors = new CollectCollection<Actor>(this);
             particleSystems = new CollectCollection<ParticleSystem>(this);
@@ -149,8 +149,8 @@ namespace Aria
             ships[3] = new Ship(this, PlayerIndex.Four);
             enemies = new List<Enemy>(maxEnemies);
 
-            starfield = new Starfield(starCount, new Rectangle(-512, -512, (int)dimensions.X + 1024,
-                    (int)dimensions.Y + 1024));
+            starfield = new Starfield(starCount, new Rectangle(-starfieldBuffer, -starfieldBuffer, (int)dimensions.X + 2 * starfieldBuffer,
+                    (int)dimensions.Y + 2 * starfieldBuffer));
                        
             actors = new CollectCollection<Actor>(this);
             particleSystems = new CollectCollection<ParticleSystem>(this);
@@ -298,13 +298,13 @@ namespace Aria
                 // Multiplying the difference by its own absolute value keeps its sign and squares
                 // its size. This means a falling low band gives a negative chance, and a negative
                 // chance never passes the roll.
-                double magicNumber = (audioManager.weightedLow - audioManager.pastSecondLowAverage) * (Math.Abs(audioManager.weightedLow - audioManager.pastSecondLowAverage)) * (audioManager.weightedLow * audioManager.weightedLow * audioManager.weightedLow * audioManager.weightedLow) /
+                double wreckerChance = (audioManager.weightedLow - audioManager.pastSecondLowAverage) * (Math.Abs(audioManager.weightedLow - audioManager.pastSecondLowAverage)) * (audioManager.weightedLow * audioManager.weightedLow * audioManager.weightedLow * audioManager.weightedLow) /
                     (audioManager.currentSum * audioManager.currentSum) * audioManager.waveAmp * .6f *
                     WorldRules.WreckerSpawn * elapsedTime * Math.Sqrt(audioManager.songTime / audioManager.songDuration) * Math.Sqrt(playingPlayers);
 
                 // Unlike the other types, Wrecker spawning has no term for how full the enemy list
                 // is.
-                if (random.NextDouble() < magicNumber)
+                if (random.NextDouble() < wreckerChance)
                     {
                         enemy = new EnemyWrecker(this);
                         enemy.Spawn(true);
@@ -404,7 +404,7 @@ namespace Aria
             // zero.
             if (shipCount > 0)
             {
-                starfield.SetTargetPosition(centroid / (float)shipCount);
+                starfield.SetTargetPosition(centroid / shipCount);
             }
 
             starfield.Update(elapsedTime);
@@ -645,49 +645,49 @@ namespace Aria
         {
             Vector2 p = Vector2.Zero;
 
-            foreach (Cell[] c in cells)
+            foreach (Cell[] row in cells)
             {
-                foreach (Cell row in c)
+                foreach (Cell cell in row)
                 {
-                    for (int i = 0; i < row.actors.Count; i++)
+                    for (int i = 0; i < cell.actors.Count; i++)
                     {
-                        if (row.actors[i].Dead)
+                        if (cell.actors[i].Dead)
                             continue;
 
                         // An actor can sit in up to four cells. Moved makes sure it advances only
                         // once per frame, even though collision may be tried from each cell.
-                        Vector2 movement = row.actors[i].Velocity * elapsedTime;
+                        Vector2 movement = cell.actors[i].Velocity * elapsedTime;
 
                         // Once an actor has collided this frame, it skips further collision tests
                         // and keeps its raw movement.
-                        if (!row.actors[i].CollidedThisFrame)
-                            movement = MoveAndCollide(row.actors[i], movement, row);
+                        if (!cell.actors[i].CollidedThisFrame)
+                            movement = MoveAndCollide(cell.actors[i], movement, cell);
 
-                        if (!row.actors[i].Moved)
+                        if (!cell.actors[i].Moved)
                         {
-                            row.actors[i].Moved = true;
-                            row.actors[i].Position += movement;
+                            cell.actors[i].Moved = true;
+                            cell.actors[i].Position += movement;
 
                             if (WorldRules.ArenaShape == 0)
                             {
                                 for (int j = 0; j < walls.Length / 2; j++)
                                 {
-                                    if (row.actors[i] is Projectile)
+                                    if (cell.actors[i] is Projectile)
                                     {
                                         // A projectile is tested by the segment it swept this
                                         // frame, so a fast one cannot skip over a wall.
-                                        if (Collision.LineLineIntersect(row.actors[i].Position,
-                                        row.actors[i].Position - movement, walls[j * 2], walls[j * 2 + 1], out p))
-                                            row.actors[i].Touch(actors[0]);
+                                        if (Collision.LineLineIntersect(cell.actors[i].Position,
+                                        cell.actors[i].Position - movement, walls[j * 2], walls[j * 2 + 1], out p))
+                                            cell.actors[i].Touch(actors[0]);
                                     }
-                                    else if (row.actors[i] is EnemyDart)
+                                    else if (cell.actors[i] is EnemyDart)
                                     {
                                         Collision.CircleLineCollisionResult result =
                                         new Collision.CircleLineCollisionResult();
-                                        if (Collision.CircleLineCollide(row.actors[i].Position,
-                                        row.actors[i].Radius, walls[j * 2], walls[j * 2 + 1], ref result))
+                                        if (Collision.CircleLineCollide(cell.actors[i].Position,
+                                        cell.actors[i].Radius, walls[j * 2], walls[j * 2 + 1], ref result))
                                         {
-                                            EnemyDart dart = row.actors[i] as EnemyDart;
+                                            EnemyDart dart = cell.actors[i] as EnemyDart;
                                             float dot = Vector2.Dot(dart.Velocity, result.Normal);
                                             // The dart's velocity is reflected before it dies.
                                             // Whatever runs on its death sees the bounced
@@ -700,36 +700,36 @@ namespace Aria
                                     {
                                         Collision.CircleLineCollisionResult result =
                                         new Collision.CircleLineCollisionResult();
-                                        if (Collision.CircleLineCollide(row.actors[i].Position,
-                                        row.actors[i].Radius, walls[j * 2], walls[j * 2 + 1], ref result))
+                                        if (Collision.CircleLineCollide(cell.actors[i].Position,
+                                        cell.actors[i].Radius, walls[j * 2], walls[j * 2 + 1], ref result))
                                         {
-                                            float dot = Vector2.Dot(row.actors[i].Velocity, result.Normal);
-                                            row.actors[i].Velocity -= 2 * dot * result.Normal;
+                                            float dot = Vector2.Dot(cell.actors[i].Velocity, result.Normal);
+                                            cell.actors[i].Velocity -= 2 * dot * result.Normal;
                                             // The actor is pushed back along the normal by the
                                             // overlap distance, so it does not stay inside the
                                             // wall.
-                                            row.actors[i].Position += result.Normal * result.Distance;
+                                            cell.actors[i].Position += result.Normal * result.Distance;
                                         }
                                     }
                                 }
                             }
                             else
                             {
-                                if (row.actors[i] is Projectile)
+                                if (cell.actors[i] is Projectile)
                                 {
                                     // A projectile counts as hitting the round wall once its
                                     // centre is farther than arenaRadius from the centre.
-                                    if ((dimensions / 2 - row.actors[i].Position).Length() > arenaRadius)
-                                        row.actors[i].Touch(actors[0]);
+                                    if ((dimensions / 2 - cell.actors[i].Position).Length() > arenaRadius)
+                                        cell.actors[i].Touch(actors[0]);
                                 }
-                                else if (row.actors[i] is EnemyDart)
+                                else if (cell.actors[i] is EnemyDart)
                                 {
                                     Collision.CircleLineCollisionResult result =
                                     new Collision.CircleLineCollisionResult();
-                                    if (Collision.CircleInCircleCollide(row.actors[i].Position,
-                                    row.actors[i].Radius, dimensions / 2, arenaRadius, ref result))
+                                    if (Collision.CircleInCircleCollide(cell.actors[i].Position,
+                                    cell.actors[i].Radius, dimensions / 2, arenaRadius, ref result))
                                     {
-                                        EnemyDart dart = row.actors[i] as EnemyDart;
+                                        EnemyDart dart = cell.actors[i] as EnemyDart;
                                         float dot = Vector2.Dot(dart.Velocity, result.Normal);
                                         dart.Velocity -= 2 * dot * result.Normal;
                                         dart.Die(actors[0]);
@@ -739,12 +739,12 @@ namespace Aria
                                 {
                                     Collision.CircleLineCollisionResult result =
                                     new Collision.CircleLineCollisionResult();
-                                    if (Collision.CircleInCircleCollide(row.actors[i].Position,
-                                    row.actors[i].Radius, dimensions / 2, arenaRadius, ref result))
+                                    if (Collision.CircleInCircleCollide(cell.actors[i].Position,
+                                    cell.actors[i].Radius, dimensions / 2, arenaRadius, ref result))
                                     {
-                                        float dot = Vector2.Dot(row.actors[i].Velocity, result.Normal);
-                                        row.actors[i].Velocity -= 2 * dot * result.Normal;
-                                        row.actors[i].Position += result.Normal * result.Distance;
+                                        float dot = Vector2.Dot(cell.actors[i].Velocity, result.Normal);
+                                        cell.actors[i].Velocity -= 2 * dot * result.Normal;
+                                        cell.actors[i].Position += result.Normal * result.Distance;
                                     }
                                 }
                             }
@@ -753,7 +753,7 @@ namespace Aria
 
                     // Cells are emptied here and refilled below from the actor list, so they
                     // always reflect positions after this frame's movement.
-                    row.actors.Clear(); // clear out actors and place them in the correct container
+                    cell.actors.Clear(); // clear out actors and place them in the correct container
                 }
             }
 
