@@ -51,9 +51,9 @@ namespace Aria
 		{
             WorldRules.SongIndex = 0;
             Song song;
-            if (WorldRules.GameMode != 3)
+            if (WorldRules.GameMode != GameMode.Team)
                 WorldRules.LoadDefaults();
-            if (WorldRules.GameMode == 0)
+            if (WorldRules.GameMode == GameMode.Verse)
             {
                 if (WorldRules.source != null)
                     WorldRules.LoadedSongs = (new MediaLibrary(WorldRules.source).Songs);
@@ -220,7 +220,7 @@ namespace Aria
 
 							world.powerUpTimer = WorldRules.MinPowerUpTimer;
 
-							if (WorldRules.GameMode != 0)
+							if (WorldRules.GameMode != GameMode.Verse)
 							{
 								// Loop keeps the same index, and shuffle only applies when loop is
 								// off; mode 0 always replays index 0.
@@ -356,7 +356,7 @@ namespace Aria
 
 				world.powerUpTimer = WorldRules.MinPowerUpTimer;
 
-				if (WorldRules.GameMode != 0)
+				if (WorldRules.GameMode != GameMode.Verse)
 				{
 					if (WorldRules.Shuffle)
 						WorldRules.SongIndex = new Random().Next(WorldRules.LoadedSongs.Count);
@@ -403,7 +403,7 @@ namespace Aria
 
 				world.powerUpTimer = WorldRules.MinPowerUpTimer;
 
-				if (WorldRules.GameMode != 0)
+				if (WorldRules.GameMode != GameMode.Verse)
 				{
 					if (WorldRules.Shuffle == true)
 						WorldRules.SongIndex = new Random().Next(WorldRules.LoadedSongs.Count);

@@ -60,7 +60,7 @@ namespace Aria
             MenuEntries.Add(saveConfigMenuEntry);
             MenuEntries.Add(loadConfigMenuEntry);
             MenuEntries.Add(resetGameDataMenuEntry);
-            if (WorldRules.GameMode == 3)
+            if (WorldRules.GameMode == GameMode.Team)
                 MenuEntries.Add(gamePlayMenuEntry);
         }
 
@@ -120,7 +120,7 @@ namespace Aria
             WorldRules.GameMode = (WorldRules.GameMode + 1) % gameMode.Length;
             // The Game Play Options entry is shown only while mode 3 is picked, and is removed
             // when stepping to any other mode.
-            if (WorldRules.GameMode == 3)
+            if (WorldRules.GameMode == GameMode.Team)
                 MenuEntries.Add(gamePlayMenuEntry);
             else if (MenuEntries.Contains(gamePlayMenuEntry))
             {
@@ -139,7 +139,7 @@ namespace Aria
                 WorldRules.GameMode = gameMode.Length - 1;
             // Keeps the same rule as the forward step: the gameplay entry is listed only while
             // mode 3 is picked.
-            if (WorldRules.GameMode == 3)
+            if (WorldRules.GameMode == GameMode.Team)
                 MenuEntries.Add(gamePlayMenuEntry);
             else if (MenuEntries.Contains(gamePlayMenuEntry))
             {

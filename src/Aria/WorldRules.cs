@@ -445,11 +445,8 @@ namespace Aria
 			#endregion
 
 			#region Arena
-			// This literal equals defaultMaxEnemies, but changing that constant does not change
-			// this reset.
-			MaxEnemies = 200;
-			// This literal equals defaultArenaShape and is likewise not tied to it.
-			ArenaShape = 1;
+			MaxEnemies = defaultMaxEnemies;
+			ArenaShape = defaultArenaShape;
 			ArenaHeight = defaultArenaHeight;
 			ArenaWidth = defaultArenaWidth;
 			ArenaRadius = defaultArenaRadius;
@@ -475,8 +472,7 @@ namespace Aria
 			#endregion
 
 			#region Dart
-			// This literal equals defaultDartSpawn and is likewise not tied to it.
-			DartSpawn = 1f;
+			DartSpawn = defaultDartSpawn;
 			DartAcceleration = defaultDartAcceleration;
 			DartWaitTime = defaultDartWaitTime;
 			DartCollisions = defaultDartCollisions;
